@@ -1,0 +1,10 @@
+using UserInterface.Account.Login;
+using UserInterface.System;
+
+public class NotificationsPopup:Popup
+{
+	protected override string UiToLoad
+	{
+		get { return "Ui_Notifications"; }
+	}
+}
