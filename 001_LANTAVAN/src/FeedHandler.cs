@@ -5,12 +5,8 @@ using UnityEngine;
 using Mediators.Tutorial;
 using Mediators;
 using LANTAVAN.Server;
-using Assets.Code.Utilities.GameData;
 using UserInterface.States;
-using UserInterface.Components;
-using UserInterface.Helpers.Constants;
 using UserInterface.System;
-using Mediators.Promotions.Committer;
 
 /// <summary>
 /// Keeps the social feed in one persistent object: it counts puzzles and purchases, picks the next

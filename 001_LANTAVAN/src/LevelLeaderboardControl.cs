@@ -115,8 +115,8 @@ public class LevelLeaderboardControl : AnimatedPopupControl
             _targetPos = _startPos;
             SpawnPanel(user, _startPos, level, true);
         }
-        // player is at the very bottom i.e. 100% on first friend appearing
-        else if (_startPos > i)
+        // player's start place is at or past the end of the list, e.g. 100% on first friend appearing
+        else if (_startPos >= i)
         {
             _startPos = i;
             SpawnPanel(user, _startPos, level, true);

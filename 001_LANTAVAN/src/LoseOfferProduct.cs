@@ -236,7 +236,7 @@ public partial class LoseOfferProduct : GroupedProduct
 	/// </summary>
 	private static bool NeedsMovesProduct(int amount, LevelProfile profile)
 	{
-		if( profile.limitation == Limitation.Moves && SessionAssistant.main.MovesRemaining < amount )
+		if( profile.limitation == LimitationType.Moves && SessionAssistant.main.MovesRemaining < amount )
 			return true;
 		return false;
 	}
@@ -247,7 +247,7 @@ public partial class LoseOfferProduct : GroupedProduct
 	/// </summary>
 	private static bool NeedsTimeProducts(int amount, LevelProfile profile)
 	{
-		if( profile.limitation == Limitation.Time && SessionAssistant.main.timeLeft < amount )
+		if( profile.limitation == LimitationType.Time && SessionAssistant.main.timeLeft < amount )
 			return true;
 		return false;
 	}
@@ -342,7 +342,7 @@ public partial class LoseOfferProduct : GroupedProduct
 	/// </summary>
 	private static int GetOfferPrice(int offer, LevelProfile profile)
 	{
-		if( profile.limitation == Limitation.Time )
+		if( profile.limitation == LimitationType.Time )
 		{
 			switch( offer )
 			{

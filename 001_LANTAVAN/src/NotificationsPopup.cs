@@ -1,4 +1,3 @@
-using UserInterface.Account.Login;
 using UserInterface.System;
 
 public class NotificationsPopup:Popup

@@ -16,8 +16,8 @@ public class RateRequestPopup:Popup
 	//  so the game knows when we are past the need
 	const string _PREF_NAME = "RatePopUp";
 	/// <summary>
-	/// Shows at completed counts of 21, 41, 81, 101 and so on, and skips counts divisible by 30
-	/// such as 61 and 121.
+	/// Shows at completed counts of 21, 41, 81, 101 and so on, and skips counts one past a multiple
+	/// of 30 such as 61 and 121.
 	/// </summary>
 	const int _QUOTA = 19;
 	const int _INTERVAL = 20;
@@ -28,7 +28,7 @@ public class RateRequestPopup:Popup
 
 		if(!ignoreLevel)
 		{
-			if(completed < _QUOTA || (completed - 1)%_INTERVAL != 0 || completed % _CUTBACK == 0)
+			if(completed < _QUOTA || (completed - 1)%_INTERVAL != 0 || (completed - 1)%_CUTBACK == 0)
 				return;
 		}
 

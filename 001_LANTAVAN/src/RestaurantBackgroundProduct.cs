@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using LANTAVAN.Utilities;
-using Server.Core.LocalData;
 using Purchasing;
 using Mediators;
 using UserInterface.States;

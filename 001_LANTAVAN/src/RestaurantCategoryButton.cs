@@ -1,7 +1,6 @@
 using LANTAVAN.Localization;
 using UnityEngine;
 using UnityEngine.UI;
-using LANTAVAN.Data;
 
 /// <summary>
 ///  On restaurant loading each category will spawn a button that uses this script

@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using System.Collections.Generic;
 using Purchasing;
-using Server.Core.LocalData;
 using UserInterface.States;
 using LANTAVAN.Utilities;
 using LANTAVAN.AssetLibrary;

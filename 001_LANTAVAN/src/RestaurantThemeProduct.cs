@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Purchasing;
-using Server.Core.LocalData;
 using LANTAVAN.Utilities;
 using LANTAVAN.AssetLibrary;
 

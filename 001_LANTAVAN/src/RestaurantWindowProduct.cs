@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using System.Collections.Generic;
 using LANTAVAN.Utilities;
-using Server.Core.LocalData;
 using Purchasing;
 using UserInterface.States;
 using LANTAVAN.AssetLibrary;

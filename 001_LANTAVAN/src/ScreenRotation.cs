@@ -1,5 +1,4 @@
 using UnityEngine;
-using LANTAVAN.Data;
 
 /// <summary>
 /// Allows the setting of screen orientations while

@@ -19,7 +19,7 @@ public abstract class SpriteSetter : AppearenceSetter {
 	protected override void SetAppearence(LevelType type) {
 		Image img = GetComponent<Image>();
 
-		if(type == LevelType.Default) {
+		if(type == LevelType.Normal) {
 			img.sprite = defaultLevel;
 		}
 

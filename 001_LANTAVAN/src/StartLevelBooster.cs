@@ -2,9 +2,7 @@ using UnityEngine;
 using Purchasing;
 using System.Collections.Generic;
 using UnityEngine.UI;
-using Purchasing.Boosters;
 using LANTAVAN.Localization;
-using Assets.Scripts.Match;
 using Mediators.Tutorial;
 
 /// <summary>
@@ -85,7 +83,7 @@ public abstract class StartLevelBooster : MonoBehaviour {
 	private ButtonState GetButtonState()
 	{
 		// Locked takes precedence, whatever the count or selection.
-		if(!TutorialMediator.IsNonLinTuteComplete(GetButtonTutorialIndex()))
+		if(!LANTAVAN.Server.GameStateAssistant.IsNonLinTuteComplete(GetButtonTutorialIndex()))
 		{
 			return ButtonState.Locked;
 		}

@@ -186,7 +186,7 @@ public class UnityPurchasingWrapper : IStoreListener, IBill
 		{
 			if( validPurchase )
 			{
-				_onPurchasedCache.Invoke(Purchasing.PurchaseResult.Succeeded, e.purchasedProduct.receipt, string.Empty);
+				_onPurchasedCache.Invoke(Purchasing.PurchaseResult.Success, e.purchasedProduct.receipt, string.Empty);
 			}
 			else
 			{

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using LANTAVAN.Server.Core;
-using LANTAVAN.Server.Core.DI;
 using UnityEngine;
 
 namespace Purchasing

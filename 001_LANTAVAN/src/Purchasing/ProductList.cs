@@ -330,7 +330,7 @@ namespace Purchasing
             GenericPopup popup = null;
             switch (result)
             {
-                case PurchaseResult.Succeeded:
+                case PurchaseResult.Success:
                     popup = new GenericPopup("purchaseSuccessTitle", "purchaseSuccessBody").AddButton("purchaseResultButton", ButtonStyle.Confirm, null);
                     AudioController.Instance.PlayRandomFromGroup("PurchaseGroup", 0f);
                     break;

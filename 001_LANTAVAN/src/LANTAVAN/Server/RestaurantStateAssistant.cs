@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using RestaurantBuilding;
-using LANTAVAN.Server.GameState.ThemesandFloors;
 using Purchasing;
-using LANTAVAN.Server.GameState;
 using LANTAVAN.Server.Core.LocalData.GameState;
 
 namespace LANTAVAN.Server

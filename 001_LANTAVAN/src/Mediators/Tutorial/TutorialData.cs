@@ -437,7 +437,7 @@ namespace Mediators.Tutorial
                 // the purchase itself stored.
                 var data = RestaurantStateAssistant.Load();
                 data.Tables = product as RestaurantProduct;
-                RestaurantStateAssistant.Save(data);
+                RestaurantStateAssistant.Save(data, null);
             }),
             new TutorialSet("level4", new List<TutorialStep>
             {

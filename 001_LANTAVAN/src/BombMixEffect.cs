@@ -1,0 +1,18 @@
+using UnityEngine;
+
+/// <summary>
+/// The effect shown where two bombs are mixed.
+/// </summary>
+public class BombMixEffect : MonoBehaviour
+{
+    private BombPair _pair;
+
+    /// <summary>
+    /// Hands the two bombs being mixed to the effect.
+    /// </summary>
+    public BombMixEffect GivePair(BombPair pair)
+    {
+        _pair = pair;
+        return this;
+    }
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// The two bombs being combined, handed to a mix effect.
+/// </summary>
+public class BombPair
+{
+}

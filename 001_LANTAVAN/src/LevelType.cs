@@ -1,0 +1,9 @@
+/// <summary>
+/// The look of a level.
+/// </summary>
+public enum LevelType
+{
+    Normal,
+    Quest,
+    Hard
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// The pooled lightning effect.
+/// </summary>
+public class Lightning : PoolableMonoBehaviour
+{
+}

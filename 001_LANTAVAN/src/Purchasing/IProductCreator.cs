@@ -1,0 +1,16 @@
+using System.Collections.Generic;
+
+namespace Purchasing
+{
+    /// <summary>
+    /// Turns one product info into a product. ProductSorter makes its billing definition.
+    /// </summary>
+    public interface IProductCreator<TInfo>
+    {
+        /// <summary>
+        /// Returns null for an info it cannot turn into a product. products holds the ones made so
+        /// far, keyed by id, for creators that bundle other products.
+        /// </summary>
+        Product Create(TInfo info, Dictionary<string, Product> products);
+    }
+}

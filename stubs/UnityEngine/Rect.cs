@@ -1,0 +1,25 @@
+// Stand-in for UnityEngine.Rect: an axis-aligned rectangle on screen or in a texture.
+namespace UnityEngine
+{
+    /// <summary>
+    /// A rectangle given by its corner and size.
+    /// </summary>
+    public struct Rect
+    {
+        public Rect(float x, float y, float width, float height)
+        {
+            this.x = x;
+            this.y = y;
+            this.width = width;
+            this.height = height;
+        }
+
+        public float x { get; set; }
+
+        public float y { get; set; }
+
+        public float width { get; set; }
+
+        public float height { get; set; }
+    }
+}
