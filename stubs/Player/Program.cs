@@ -7,6 +7,7 @@ using System.Reflection;
 using System.Text;
 using UnityEngine;
 using UnityEngine.UI;
+using UserInterface.System;
 
 /// <summary>
 /// The console "player". It sets the game's folders, creates the first scene's only object (the one carrying
@@ -55,13 +56,7 @@ public static class Program
             return 1;
         }
 
-        Application.dataPath = Path.GetFullPath(gameFolder);
-        Application.persistentDataPath = Path.GetFullPath(saveFolder);
-        Directory.CreateDirectory(Application.persistentDataPath);
-
-        EngineLoop.Reset();
-        new GameObject("Startup").AddComponent<Behaviour.Startup.StartUi>();
-        RunFrames(StartFrames);
+        Start(gameFolder, saveFolder);
 
         string line;
         while ((line = Console.ReadLine()) != null)
@@ -87,6 +82,20 @@ public static class Program
 
         RunFrames(SettleFrames);
         return 0;
+    }
+
+    /// <summary>
+    /// Sets the game's folders and starts the first scene: its only object carries StartUi.
+    /// </summary>
+    public static void Start(string gameFolder, string saveFolder)
+    {
+        Application.dataPath = Path.GetFullPath(gameFolder);
+        Application.persistentDataPath = Path.GetFullPath(saveFolder);
+        Directory.CreateDirectory(Application.persistentDataPath);
+
+        EngineLoop.Reset();
+        new GameObject("Startup").AddComponent<Behaviour.Startup.StartUi>();
+        RunFrames(StartFrames);
     }
 
     /// <summary>
@@ -116,7 +125,7 @@ public static class Program
     /// <summary>
     /// Runs one command line.
     /// </summary>
-    private static void Run(string line)
+    public static void Run(string line)
     {
         int space = line.IndexOf(' ');
         string command = space < 0 ? line : line.Substring(0, space);
@@ -223,7 +232,12 @@ public static class Program
     /// </summary>
     private static void Look()
     {
-        // LEAD: print the current state and the open popups here, once the UI framework exists.
+        Console.WriteLine("State: " + (StateMachine.State == null ? "none" : StateMachine.State.GetType().Name));
+        GameObject popups = GameObject.Find("Popups");
+        for (int i = 0; popups != null && i < popups.transform.childCount; i++)
+        {
+            Console.WriteLine("Popup: " + popups.transform.GetChild(i).gameObject.name);
+        }
 
         foreach (GameObject go in EngineLoop.AllObjects)
         {

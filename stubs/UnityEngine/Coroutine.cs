@@ -52,16 +52,4 @@ namespace UnityEngine
             MethodName = methodName;
         }
     }
-
-    /// <summary>
-    /// What a coroutine waits for.
-    /// </summary>
-    internal enum CoroutineWait
-    {
-        Running,
-        NextFrame,
-        Seconds,
-        EndOfFrame,
-        Coroutine
-    }
 }

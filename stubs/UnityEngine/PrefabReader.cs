@@ -11,8 +11,10 @@ namespace UnityEngine
     /// Reads a text prefab into a template GameObject (not live; every object has a RectTransform). One directive a
     /// line, <c>#</c> comments, indentation nests: a full type name adds that component to the current object;
     /// <c>field = value</c> sets a field of the component above it (number, bool, enum name, string, <c>[N]</c> an
-    /// array of N blank placeholders, <c>@Name</c> another resource); <c>/Name</c> starts a child object whose lines
-    /// are indented under it. Null serialized fields are then given placeholders.
+    /// array of N blank placeholders, <c>[a, b]</c> an array of those values, <c>@Name</c> another resource,
+    /// <c>/A/B</c> the object at that path from this prefab's root, or its component of the field's type);
+    /// <c>/Name</c> starts a child object whose lines are indented under it. Null serialized fields are then given
+    /// placeholders.
     /// </summary>
     internal static class PrefabReader
     {
@@ -35,6 +37,7 @@ namespace UnityEngine
         {
             GameObject root = new GameObject(name, false, true);
             List<Level> stack = new List<Level> { new Level { Indent = -1, Object = root } };
+            List<Action> pathFields = new List<Action>();
             string[] lines = text.Replace("\r", "").Split('\n');
             for (int number = 1; number <= lines.Length; number++)
             {
@@ -58,8 +61,8 @@ namespace UnityEngine
                 else if (line.Contains("="))
                 {
                     int equals = line.IndexOf('=');
-                    SetField(top.Component, line.Substring(0, equals).Trim(), line.Substring(equals + 1).Trim(),
-                        name, number);
+                    SetField(root, top.Component, line.Substring(0, equals).Trim(), line.Substring(equals + 1).Trim(),
+                        name, number, pathFields);
                 }
                 else
                 {
@@ -76,13 +79,18 @@ namespace UnityEngine
                     stack.Add(new Level { Indent = indent, Object = top.Object, Component = component });
                 }
             }
+            foreach (Action setPathField in pathFields)
+            {
+                setPathField();
+            }
             SerializedFields.FillPlaceholders(root);
             return root;
         }
 
         #region Fields
 
-        private static void SetField(Component component, string fieldName, string text, string prefab, int number)
+        private static void SetField(GameObject root, Component component, string fieldName, string text, string prefab,
+            int number, List<Action> pathFields)
         {
             if (component is null)
             {
@@ -98,6 +106,11 @@ namespace UnityEngine
                 Debug.LogWarning("Prefab " + prefab + " line " + number + ": " + owner.FullName + " has no field " + fieldName);
                 return;
             }
+            if (text.StartsWith("/"))
+            {
+                pathFields.Add(() => Assign(component, field, property, ByPath(root, text, type, prefab, number)));
+                return;
+            }
             object value;
             try
             {
@@ -109,6 +122,11 @@ namespace UnityEngine
                 Debug.LogWarning("Prefab " + prefab + " line " + number + ": cannot read " + text + " as " + type.Name);
                 return;
             }
+            Assign(component, field, property, value);
+        }
+
+        private static void Assign(Component component, FieldInfo field, PropertyInfo property, object value)
+        {
             if (field != null)
             {
                 field.SetValue(component, value);
@@ -119,6 +137,43 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>
+        /// The object at the path from the root (child names joined by '/'), or its Transform or component of the
+        /// type; null (with a warning) if there is none.
+        /// </summary>
+        private static object ByPath(GameObject root, string path, Type type, string prefab, int number)
+        {
+            GameObject current = root;
+            foreach (string part in path.Split('/', StringSplitOptions.RemoveEmptyEntries))
+            {
+                GameObject next = null;
+                foreach (Transform child in current.transform.Children)
+                {
+                    if (child.gameObject.name == part.Trim())
+                    {
+                        next = child.gameObject;
+                        break;
+                    }
+                }
+                if (next is null)
+                {
+                    Debug.LogWarning("Prefab " + prefab + " line " + number + ": no object " + path);
+                    return null;
+                }
+                current = next;
+            }
+            if (type == typeof(GameObject))
+            {
+                return current;
+            }
+            Component found = current.GetComponent(type);
+            if (found is null)
+            {
+                Debug.LogWarning("Prefab " + prefab + " line " + number + ": " + path + " has no " + type.Name);
+            }
+            return found;
+        }
+
         private static object Parse(string text, Type type, Component component, string fieldName)
         {
             if (text.StartsWith("@"))
@@ -127,8 +182,13 @@ namespace UnityEngine
             }
             if (text.StartsWith("[") && text.EndsWith("]"))
             {
-                int count = int.Parse(text.Substring(1, text.Length - 2).Trim(), CultureInfo.InvariantCulture);
-                return Placeholders(type, count, component, fieldName);
+                string inside = text.Substring(1, text.Length - 2).Trim();
+                int count;
+                if (int.TryParse(inside, NumberStyles.Integer, CultureInfo.InvariantCulture, out count))
+                {
+                    return Placeholders(type, count, component, fieldName);
+                }
+                return List(inside, type, component, fieldName);
             }
             if (type == typeof(string))
             {
@@ -143,6 +203,30 @@ namespace UnityEngine
                 return bool.Parse(text);
             }
             return Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>
+        /// An array (or list) of the comma-separated values, e.g. <c>[Dish_Soup, Dish_Pasta]</c>.
+        /// </summary>
+        private static object List(string inside, Type type, Component component, string fieldName)
+        {
+            bool isList = type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>);
+            Type element = isList ? type.GetGenericArguments()[0] : type.GetElementType();
+            string[] parts = inside.Length == 0 ? new string[0] : inside.Split(',');
+            IList items = isList ? (IList)Activator.CreateInstance(type) : Array.CreateInstance(element, parts.Length);
+            for (int i = 0; i < parts.Length; i++)
+            {
+                object item = Parse(parts[i].Trim(), element, component, fieldName);
+                if (isList)
+                {
+                    items.Add(item);
+                }
+                else
+                {
+                    items[i] = item;
+                }
+            }
+            return items;
         }
 
         /// <summary>

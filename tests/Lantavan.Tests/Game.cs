@@ -1,0 +1,115 @@
+using System;
+using System.IO;
+using System.Runtime.CompilerServices;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Runs the game the way the player does: a copy of the game folder and the server stand-in (runs append to
+/// the server's files), a fresh save folder, StartUi, then the player's own commands.
+/// </summary>
+public static class Game
+{
+    private static string _copy;
+
+    /// <summary>
+    /// The copied game folder (001_LANTAVAN, with stubs/Server beside it as in the repository).
+    /// </summary>
+    public static string Folder
+    {
+        get
+        {
+            if (_copy == null)
+            {
+                string repo = SourceFolder();
+                while (!Directory.Exists(Path.Combine(repo, "001_LANTAVAN")))
+                {
+                    repo = Path.GetDirectoryName(repo);
+                }
+                string root = Path.Combine(Path.GetTempPath(), "lantavan-tests-" + Guid.NewGuid().ToString("N"));
+                Copy(Path.Combine(repo, "001_LANTAVAN", "Resources"), Path.Combine(root, "001_LANTAVAN", "Resources"));
+                Copy(Path.Combine(repo, "stubs", "Server"), Path.Combine(root, "stubs", "Server"));
+                _copy = Path.Combine(root, "001_LANTAVAN");
+            }
+            return _copy;
+        }
+    }
+
+    /// <summary>
+    /// Starts the game on a new save folder (or the given one, to restart on the same save) and returns it.
+    /// </summary>
+    public static string Start(string save = null)
+    {
+        save = save ?? Path.Combine(Path.GetDirectoryName(Folder), "save-" + Guid.NewGuid().ToString("N"));
+        Program.Start(Folder, save);
+        return save;
+    }
+
+    /// <summary>
+    /// Runs player commands, one per argument.
+    /// </summary>
+    public static void Do(params string[] commands)
+    {
+        foreach (string command in commands)
+        {
+            Program.Run(command);
+        }
+    }
+
+    /// <summary>
+    /// What the player's <c>look</c> prints.
+    /// </summary>
+    public static string Look()
+    {
+        return Output(() => Program.Run("look"));
+    }
+
+    /// <summary>
+    /// Starts the game and goes from Title to Landing, closing the intro tips.
+    /// </summary>
+    public static string ToLanding(string save = null)
+    {
+        save = Start(save);
+        Do("wait 2", "tap TapStart", "wait 2");
+        return save;
+    }
+
+    /// <summary>
+    /// Collects what the game prints (Debug.Log and the SDK stand-ins) while the action runs.
+    /// </summary>
+    public static string Output(Action action)
+    {
+        TextWriter console = Console.Out;
+        StringWriter output = new StringWriter();
+        Console.SetOut(output);
+        try
+        {
+            action();
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
+        return output.ToString();
+    }
+
+    private static string SourceFolder([CallerFilePath] string path = null)
+    {
+        return Path.GetDirectoryName(path);
+    }
+
+    private static void Copy(string from, string to)
+    {
+        Directory.CreateDirectory(to);
+        foreach (string file in Directory.GetFiles(from))
+        {
+            File.Copy(file, Path.Combine(to, Path.GetFileName(file)));
+        }
+        foreach (string dir in Directory.GetDirectories(from))
+        {
+            Copy(dir, Path.Combine(to, Path.GetFileName(dir)));
+        }
+    }
+}
