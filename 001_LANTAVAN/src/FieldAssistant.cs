@@ -247,7 +247,15 @@ public class FieldAssistant : MonoBehaviour
         {
             if (slot.Chip == null) { return false; }
         }
-        return FindLines().Count == 0;
+        return !HasLine();
+    }
+
+    /// <summary>
+    /// Whether the board holds a line of three or more.
+    /// </summary>
+    public bool HasLine()
+    {
+        return FindLines().Count > 0;
     }
 
     /// <summary>
@@ -498,7 +506,7 @@ public class FieldAssistant : MonoBehaviour
 
                 Slot near = GetNearSlot(slot.x, slot.y, side);
                 SwapChips(slot, near);
-                bool line = FindLines().Count > 0;
+                bool line = HasLine();
                 SwapChips(slot, near);
                 if (line) { return true; }
             }
@@ -518,12 +526,27 @@ public class FieldAssistant : MonoBehaviour
                 SimpleChip chip = (slot.Chip != null) ? slot.Chip.GetComponent<SimpleChip>() : null;
                 if (chip != null && chip.GetType() == typeof(SimpleChip) && !chip.chip.IsDestroying)
                 {
-                    chip.Init(Random.Range(0, _profile.colors));
+                    // Slots come column by column from the bottom left, so a colour that would end a line with
+                    // the two chips to its left or below is picked again (three colours always leave one).
+                    do
+                    {
+                        chip.Init(Random.Range(0, _profile.colors));
+                    }
+                    while (_profile.colors > 2 && (EndsLine(slot, -1, 0) || EndsLine(slot, 0, -1)));
                 }
             }
 
-            if (FindLines().Count == 0 && HasPossibleMove()) { return; }
+            if (!HasLine() && HasPossibleMove()) { return; }
         }
+    }
+
+    /// <summary>
+    /// Whether the slot's chip has the colour of the two chips next to it in the direction (dx, dy).
+    /// </summary>
+    private bool EndsLine(Slot slot, int dx, int dy)
+    {
+        int color = ColorOf(slot);
+        return ColorOf(GetSlot(slot.x + dx, slot.y + dy)) == color && ColorOf(GetSlot(slot.x + 2 * dx, slot.y + 2 * dy)) == color;
     }
 
     #endregion

@@ -40,7 +40,9 @@ public class GenericPopupControl : AnimatedPopupControl
 
         GenericPopup popup = GetPopup<GenericPopup>();
         _titleText.text = LocalizationMediator.Localize(popup.GetTitle());
-        _bodyText.text = LocalizationMediator.Localize(popup.GetBody());
+        // A body that is no text key (ProductList and WinControl pass text already formatted) shows as it is.
+        string body = LocalizationMediator.Localize(popup.GetBody());
+        _bodyText.text = string.IsNullOrEmpty(body) ? popup.GetBody() : body;
         _headerText.text = popup.GetHeader() != null ? LocalizationMediator.Localize(popup.GetHeader()) : string.Empty;
 
         _image.gameObject.SetActive(popup.HasImage());

@@ -1,4 +1,5 @@
 using System;
+using LANTAVAN.Localization;
 using UnityEngine;
 
 /// <summary>
@@ -15,6 +16,7 @@ public class LifeTracker
     private const string _LIVES_KEY = "lives";
     private const string _NEXT_LIFE_KEY = "livesNextAt";
     private const string _UNLIMITED_KEY = "livesUnlimitedUntil";
+    private const int _LIVES_FULL_NOTIFICATION = 1;
 
     private static LifeTracker _instance;
 
@@ -81,12 +83,18 @@ public class LifeTracker
         if (life >= MaxLives)
             PlayerPrefs.SetInt(_NEXT_LIFE_KEY, Now() + _REFILL_SECONDS);
         PlayerPrefs.SetInt(_LIVES_KEY, life - 1);
+
+        // The player is told when every life is back.
+        int untilFull = PlayerPrefs.GetInt(_NEXT_LIFE_KEY) - Now() + (MaxLives - life) * _REFILL_SECONDS;
+        NotificationManager.SetNotification(LocalizationMediator.Localize("livesFullTitle"),
+            LocalizationMediator.Localize("livesFullMessage"), untilFull, _LIVES_FULL_NOTIFICATION);
         return true;
     }
 
     public void Refill()
     {
         PlayerPrefs.SetInt(_LIVES_KEY, MaxLives);
+        NotificationManager.CancelNotification(_LIVES_FULL_NOTIFICATION);
     }
 
     /// <summary>

@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using Purchasing;
 
 /// <summary>
 /// One item of the restaurant's item list. A tap on an owned item places it; otherwise the first tap
@@ -22,7 +23,8 @@ public class RestaurantItemButton : MonoBehaviour
     public void Init(RestaurantProduct product)
     {
         _product = product;
-        _label.text = product.GetDisplayName() + " " + product.GetPrice(product.GetDefaultCurrency());
+        Currency currency = product.GetDefaultCurrency();
+        _label.text = product.GetDisplayName() + " " + (product.IsPurchasable(currency) ? product.GetPrice(currency) : string.Empty);
     }
 
     public void TapItem()

@@ -150,16 +150,15 @@ public class SessionAssistant : MonoBehaviour
 
         Slot near = FieldAssistant.main.GetNearSlot(slot.x, slot.y, side);
         FieldAssistant.main.SwapChips(slot, near);
-        if (!FieldAssistant.main.DestroyMatches())
+        if (!FieldAssistant.main.HasLine())
         {
             FieldAssistant.main.SwapChips(slot, near);
             return false;
         }
 
-        if (_profile.limitation == LimitationType.Moves)
-        {
-            MatchTurns.MovesRemaining--;
-        }
+        // Assigning the moves (unchanged on a time level) also starts this move's combo from zero.
+        MatchTurns.MovesRemaining = (_profile.limitation == LimitationType.Moves) ? MatchTurns.MovesRemaining - 1 : MatchTurns.MovesRemaining;
+        FieldAssistant.main.DestroyMatches();
         swapEvent++;
         eventCount++;
         _moveMade = true;
@@ -197,7 +196,8 @@ public class SessionAssistant : MonoBehaviour
             OnSettled();
         }
 
-        if (_state == SessionState.Playing)
+        // The level ends only once no tutorial tip is waiting for the player's next match or tap.
+        if (_state == SessionState.Playing && PopupMachine.GetActiveOfType<TipPopup>() == null)
         {
             CheckEnd();
         }
@@ -296,9 +296,12 @@ public class SessionAssistant : MonoBehaviour
         }
         Debug.Log(string.Format("Lose offer {0}:{1} for {2} {3}", offer.Id, contents, offer.Price(Currency.Premium), Currency.Premium));
 
+        // Closing the popup without an answer (Back) gives up too.
+        bool answered = false;
         PopupMachine.Spawn(new GenericPopup("loseOfferTitle", "loseOfferBody")
-            .AddButton("loseOfferBuy", ButtonStyle.Confirm, () => BuyOffer(offer))
-            .AddButton("loseOfferGiveUp", ButtonStyle.Reject, Fail)
+            .AddButton("loseOfferBuy", ButtonStyle.Confirm, () => { answered = true; BuyOffer(offer); })
+            .AddButton("loseOfferGiveUp", ButtonStyle.Reject, () => { answered = true; Fail(); })
+            .AddCloseAction(() => { if (!answered) { Fail(); } })
             .HideCloseButton());
     }
 

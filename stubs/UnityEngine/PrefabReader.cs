@@ -14,7 +14,7 @@ namespace UnityEngine
     /// array of N blank placeholders, <c>[a, b]</c> an array of those values, <c>@Name</c> another resource,
     /// <c>/A/B</c> the object at that path from this prefab's root, or its component of the field's type);
     /// <c>/Name</c> starts a child object whose lines are indented under it. Null serialized fields are then given
-    /// placeholders.
+    /// placeholders, except those set to <c>null</c>.
     /// </summary>
     internal static class PrefabReader
     {
@@ -38,6 +38,7 @@ namespace UnityEngine
             GameObject root = new GameObject(name, false, true);
             List<Level> stack = new List<Level> { new Level { Indent = -1, Object = root } };
             List<Action> pathFields = new List<Action>();
+            HashSet<Tuple<Component, FieldInfo>> keepNull = new HashSet<Tuple<Component, FieldInfo>>();
             string[] lines = text.Replace("\r", "").Split('\n');
             for (int number = 1; number <= lines.Length; number++)
             {
@@ -62,7 +63,7 @@ namespace UnityEngine
                 {
                     int equals = line.IndexOf('=');
                     SetField(root, top.Component, line.Substring(0, equals).Trim(), line.Substring(equals + 1).Trim(),
-                        name, number, pathFields);
+                        name, number, pathFields, keepNull);
                 }
                 else
                 {
@@ -83,14 +84,14 @@ namespace UnityEngine
             {
                 setPathField();
             }
-            SerializedFields.FillPlaceholders(root);
+            SerializedFields.FillPlaceholders(root, keepNull);
             return root;
         }
 
         #region Fields
 
         private static void SetField(GameObject root, Component component, string fieldName, string text, string prefab,
-            int number, List<Action> pathFields)
+            int number, List<Action> pathFields, HashSet<Tuple<Component, FieldInfo>> keepNull)
         {
             if (component is null)
             {
@@ -104,6 +105,12 @@ namespace UnityEngine
             if (type == null)
             {
                 Debug.LogWarning("Prefab " + prefab + " line " + number + ": " + owner.FullName + " has no field " + fieldName);
+                return;
+            }
+            if (text == "null" && field != null)
+            {
+                // A reference the game sets at run time: it stays empty (no placeholder).
+                keepNull.Add(Tuple.Create(component, field));
                 return;
             }
             if (text.StartsWith("/"))

@@ -117,7 +117,7 @@ namespace UnityEngine
         /// blank asset; UnityEvent/AnimationCurve/[Serializable] fields a new instance; arrays and lists empty;
         /// strings empty.
         /// </summary>
-        internal static void FillPlaceholders(GameObject root)
+        internal static void FillPlaceholders(GameObject root, ICollection<Tuple<Component, FieldInfo>> keepNull = null)
         {
             List<Component> components = new List<Component>();
             CollectComponents(root, components);
@@ -130,7 +130,7 @@ namespace UnityEngine
                 }
                 foreach (FieldInfo field in Of(component.GetType()))
                 {
-                    if (field.GetValue(component) == null)
+                    if (field.GetValue(component) == null && (keepNull == null || !keepNull.Contains(Tuple.Create(component, field))))
                     {
                         object value = Placeholder(root, component, field, components);
                         if (value != null)

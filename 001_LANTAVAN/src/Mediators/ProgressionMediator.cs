@@ -62,7 +62,14 @@ namespace Mediators
         /// </summary>
         public static void CompleteLevel(int level, int score, int stars)
         {
+            int before = GetCompletedLevels();
             GameStateAssistant.SetLevelProgress(level, score, stars);
+
+            // The first clear of a chapter's last level ends the chapter: its reward is applied.
+            if (GetCompletedLevels() > before && GetCompletedLevels() % _LEVELS_PER_REGION == 0)
+            {
+                ChapterMediator.ChapterComplete();
+            }
         }
     }
 }

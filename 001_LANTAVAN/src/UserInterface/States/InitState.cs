@@ -82,8 +82,10 @@ namespace UserInterface.States
                 restaurants.ConvertAll(info => new LocalData.RestaurantProductInfo(info)));
 
             AnalyticsMediator.Init();
+            AnalyticsMediator.SetupDimensions();
             ChapterMediator.Init();
 
+            LANTAVAN.AssetLibrary.AssetDeprecation.CheckBundles();
             new GameObject("AssetDownloader").AddComponent<LANTAVAN.AssetLibrary.AssetDownloader>().InitDownload(null);
 
             // The overlay (currency bar, the Tooter feed panel and the FeedHandler) stays for the whole run.

@@ -19,12 +19,23 @@ namespace UserInterface.States
 
         private void Start()
         {
-            // Back from a level, the post-game steps come before the landing ones.
+            // Back from a level, the post-game steps come before the landing ones, the feed picks its
+            // next toot by the puzzle counters and the rate request shows at its counts.
             if (GetState<LandingState>().FromLevel >= 0)
             {
                 Mediators.Tutorial.TutorialMediator.CheckForStep(Mediators.Tutorial.GamePosition.PostGame);
+                FeedHandler.Instance.StopContinuedFeed();
+                FeedHandler.Instance.TriggerContinuedFeed();
+                RateRequestPopup.CheckRatePopup();
             }
             Mediators.Tutorial.TutorialMediator.CheckForStep(Mediators.Tutorial.GamePosition.Landing);
+
+            // A chapter just ended: its region intro shows once, after the landing steps that wait for it.
+            if (ChapterMediator.ShowChapterIntro)
+            {
+                ChapterMediator.ShowChapterIntro = false;
+                PopupMachine.Spawn(new RegionIntroPopup());
+            }
         }
 
         #region Inspector Methods
