@@ -114,7 +114,7 @@ public class RestaurantTests
         string save = Landing();
         Bank.CreditCurrency(Currency.Standard, 1500);
         Game.Do("tap TapRestaurant", "wait 1", "tap Props.Pressed");
-        Assert.Contains("Items/hb.r.prp.fr.t3.a/_label:  1500", Game.Look());
+        Assert.Contains("Items/hb.r.prp.fr.t3.a/_label: French Decor III A 1500", Game.Look());
 
         Game.Do("tap hb.r.prp.md.t1.a.TapItem", "wait 1");
         Assert.Equal(new[] { 0f, 0.2f }, StatBarFills());
