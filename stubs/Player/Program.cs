@@ -236,7 +236,16 @@ public static class Program
         GameObject popups = GameObject.Find("Popups");
         for (int i = 0; popups != null && i < popups.transform.childCount; i++)
         {
-            Console.WriteLine("Popup: " + popups.transform.GetChild(i).gameObject.name);
+            GameObject popup = popups.transform.GetChild(i).gameObject;
+            Console.WriteLine("Popup: " + popup.name + Buttons(popup.GetComponent<AnimatedPopupControl>()));
+        }
+        foreach (GameObject go in EngineLoop.AllObjects)
+        {
+            UiControl control = go != null && go.activeInHierarchy ? go.GetComponent<UiControl>() : null;
+            if (control != null)
+            {
+                Console.WriteLine("Screen: " + go.name + Buttons(control));
+            }
         }
 
         foreach (GameObject go in EngineLoop.AllObjects)
@@ -266,6 +275,26 @@ public static class Program
     #endregion
 
     #region Helpers
+
+    /// <summary>
+    /// The buttons a control offers: the public parameterless methods its own type declares.
+    /// </summary>
+    private static string Buttons(Component control)
+    {
+        if (control == null)
+        {
+            return string.Empty;
+        }
+        List<string> names = new List<string>();
+        foreach (MethodInfo method in control.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly))
+        {
+            if (method.GetParameters().Length == 0 && method.ReturnType == typeof(void) && !method.IsSpecialName)
+            {
+                names.Add(method.Name);
+            }
+        }
+        return names.Count == 0 ? string.Empty : " [tap " + string.Join(", ", names) + "]";
+    }
 
     /// <summary>
     /// Runs this many frames.
