@@ -84,12 +84,13 @@ public static class CelebrityHandler
     #region Methods
 
     /// <summary>
-    /// Counts one more puzzle played with today's celebrity.
+    /// Counts one more puzzle played with today's celebrity. The count is a requirement offset and stops at the
+    /// last one, so the celebrity stays for the day (the win popup reads it again right after counting).
     /// </summary>
     public static void IterateCelebritySeenCount()
     {
         CelebritySavedInfo info = VisitingCelebrity;
-        if (info == null)
+        if (info == null || info.puzzlesSeen >= info.chosenCelebrity.requirements.Count - 1)
         {
             return;
         }

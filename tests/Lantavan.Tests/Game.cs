@@ -67,7 +67,8 @@ public static class Game
     }
 
     /// <summary>
-    /// Starts the game and goes from Title to Landing, closing the intro tips.
+    /// Starts the game and taps from Title to Landing. Title's tip 40 is still open then, with Landing's tip 0
+    /// queued behind it: two <c>tap Close</c> clear them.
     /// </summary>
     public static string ToLanding(string save = null)
     {

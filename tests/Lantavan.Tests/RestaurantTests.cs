@@ -229,7 +229,7 @@ public class RestaurantTests
         Assert.True(GameStateAssistant.IsNonLinTuteComplete(0));
 
         CelebrityHandler.IterateCelebritySeenCount();
-        Assert.Null(CelebrityHandler.VisitingCelebrity);
+        Assert.Same(celeb, CelebrityHandler.VisitingCelebrity.chosenCelebrity);
     }
 
     [Fact]
