@@ -3,8 +3,8 @@ using UnityEngine.UI;
 using LANTAVAN.Localization;
 
 /// <summary>
-/// Control of the reward popups: shows the reward's amount or text and claims it when the player taps
-/// Claim or goes back.
+/// Control of the reward popups: sets up the reward's visuals with its amount, shows its text and claims
+/// it when the player taps Claim or goes back.
 /// </summary>
 public class RewardControl : AnimatedPopupControl
 {
@@ -15,12 +15,13 @@ public class RewardControl : AnimatedPopupControl
     {
         base.BeginPopup();
 
+        // The reward's visuals show the amount (a count, or none) or the item the reward gives.
         RewardPopup popup = GetPopup<RewardPopup>();
-        if (popup.Amount > 0)
+        foreach (RewardItem item in gameObject.GetComponentsInChildren<RewardItem>())
         {
-            _rewardText.text = "+" + popup.Amount;
+            item.SetUp(popup.Amount > 0 ? popup.Amount : -1);
         }
-        else if (popup.TextKey != null)
+        if (popup.TextKey != null)
         {
             _rewardText.text = LocalizationMediator.Localize(popup.TextKey);
         }

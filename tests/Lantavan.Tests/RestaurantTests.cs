@@ -242,6 +242,7 @@ public class RestaurantTests
         Assert.Contains("hb.r.mtrd.cn.t3", ChapterMediator.ProductsToCome);
         Game.Do("wait 1");
         Assert.Contains("Popup: Reward_Quest1", Game.Look());
+        Assert.Contains(EngineLoop.AllObjects, go => go.name == "hb.r.mtrd.fr.t3_feature(Clone)" && go.activeInHierarchy);
 
         Game.Do("tap Close", "wait 1", "tap TapRestaurant", "wait 1", "tap TapBack", "wait 1");
         string look = Game.Look();
