@@ -177,7 +177,7 @@ public class ScreensTests
     {
         Landing();
         Complete(21);
-        RateRequestPopup.CheckRatePopup();
+        StateMachine.LoadNewState(new LandingState(20));
         Game.Do("wait 1");
         Assert.True(Showing<RateRequestPopup>());
         string output = Game.Output(() => Game.Do("tap " + button, "wait 1"));
@@ -213,11 +213,11 @@ public class ScreensTests
     {
         string save = Landing();
         NotificationManager.ToggleNotifications(true);
-        string on = Game.Output(() => NotificationManager.SetNotification("Lives", "Full", 600, 7));
-        string cancel = Game.Output(() => NotificationManager.CancelNotification(7));
-        string off = Game.Output(() => { NotificationManager.ToggleNotifications(false); NotificationManager.SetNotification("Lives", "Full", 60, 7); });
-        Assert.Contains("UTNotifications Schedule 7 in 600s: Lives - Full", on);
-        Assert.Contains("UTNotifications Cancel 7", cancel);
+        string on = Game.Output(() => Game.Do("tap TapPlay", "wait 1", "tap TapPlay", "wait 1"));
+        string cancel = Game.Output(() => LifeTracker.Instance.Refill());
+        string off = Game.Output(() => { NotificationManager.ToggleNotifications(false); LifeTracker.Instance.AttemptTakeLife(); });
+        Assert.Contains("UTNotifications Schedule 1 in 1800s: Lives are full!", on);
+        Assert.Contains("UTNotifications Cancel 1", cancel);
         Assert.Contains("UTNotifications CancelAll", off);
         Assert.DoesNotContain("Schedule", off);
         Game.Start(save);

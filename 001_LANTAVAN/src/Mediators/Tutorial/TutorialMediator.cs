@@ -42,6 +42,19 @@ namespace Mediators.Tutorial
         /// </summary>
         public static event Action OnTutorialSkip;
 
+        /// <summary>
+        /// A newly loaded user starts its sets from their saved progress, not from the steps of the one before.
+        /// </summary>
+        static TutorialMediator()
+        {
+            UserAssistant.UserUpdatedEvent += () =>
+            {
+                _linearStep = 0;
+                _nonLinearSteps = new int[TutorialData.NonLinearSets.Count];
+                _activeSet = null;
+            };
+        }
+
         #region Properties
 
         /// <summary>
