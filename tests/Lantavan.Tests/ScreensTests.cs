@@ -177,6 +177,10 @@ public class ScreensTests
     {
         Landing();
         Complete(21);
+        for (int i = 0; i < TutorialData.NonLinearSets.Count; i++)
+        {
+            GameStateAssistant.SetNonLinTuteComplete(i);
+        }
         StateMachine.LoadNewState(new LandingState(20));
         Game.Do("wait 1");
         Assert.True(Showing<RateRequestPopup>());
