@@ -263,7 +263,7 @@ public class MatchTests
         Assert.Equal(0, GameStateAssistant.GetBoosterCount(BoosterType.Airdrop));
         Assert.True(GameControl.Instance.IsBoosterActive());
         Game.Do("wait 8", "tap AirdropBooster.Tap", "wait 1");
-        Assert.Contains("Packs/hb.booster.airdrop.3: Airdrop 20", Game.Look());
+        Assert.Contains("Packs/hb.booster.airdrop.3: 3 Airdrops 20", Game.Look());
 
         Bank.CreditCurrency(Currency.Premium, 20);
         Game.Do("tap hb.booster.airdrop.3.Tap", "wait 1");

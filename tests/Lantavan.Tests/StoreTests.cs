@@ -264,7 +264,7 @@ public class StoreTests
         Game.Do("tap TapPlay", "wait 1", "tap Firework.OpenProducts", "wait 1");
         string look = Game.Look();
         Assert.Contains("Ui_BoosterPurchase(Clone)/Name: Firework", look);
-        Assert.Contains("Packs/hb.booster.firework.10: Firework 55", look);
+        Assert.Contains("Packs/hb.booster.firework.10: 10 Fireworks 55", look);
 
         Game.Do("tap hb.booster.firework.3.Tap", "wait 1");
         Assert.Contains("Required: You need 20 diamonds", Game.Look());
