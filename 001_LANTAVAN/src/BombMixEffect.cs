@@ -5,14 +5,11 @@ using UnityEngine;
 /// </summary>
 public class BombMixEffect : MonoBehaviour
 {
-    private BombPair _pair;
-
     /// <summary>
     /// Hands the two bombs being mixed to the effect.
     /// </summary>
     public BombMixEffect GivePair(BombPair pair)
     {
-        _pair = pair;
         return this;
     }
 }

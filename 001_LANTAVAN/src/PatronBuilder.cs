@@ -11,13 +11,10 @@ public class PatronBuilder : MonoBehaviour
     [SerializeField]
     private GameObject[] _hair = new GameObject[0];
 
-    public bool IsBuilt { get; private set; }
-
     public void BuildPatronHead()
     {
         ShowOne(_faces);
         ShowOne(_hair);
-        IsBuilt = true;
     }
 
     private static void ShowOne(GameObject[] parts)

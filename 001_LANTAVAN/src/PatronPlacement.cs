@@ -12,7 +12,6 @@ public class PatronPlacement : MonoBehaviour
     private static PatronPlacement _instance;
 
     private List<Transform> _seats = new List<Transform>();
-    private List<RestaurantComponentExtras> _tables = new List<RestaurantComponentExtras>();
     private List<GameObject> _patrons = new List<GameObject>();
 
     public static PatronPlacement Instance
@@ -27,20 +26,9 @@ public class PatronPlacement : MonoBehaviour
         }
     }
 
-    public int SeatCount
-    {
-        get { return _seats.Count; }
-    }
-
-    public int PatronCount
-    {
-        get { return _patrons.Count; }
-    }
-
     public void AddPatronPosition(Transform seat, RestaurantComponentExtras table)
     {
         _seats.Add(seat);
-        _tables.Add(table);
     }
 
     /// <summary>
@@ -72,6 +60,5 @@ public class PatronPlacement : MonoBehaviour
         }
         _patrons.Clear();
         _seats.Clear();
-        _tables.Clear();
     }
 }

@@ -32,16 +32,6 @@ public class RestaurantBuilder : MonoBehaviour
         }
     }
 
-    /// <summary>
-    /// The restaurant built last.
-    /// </summary>
-    public RestaurantData Restaurant { get; private set; }
-
-    public List<RestaurantChunk> Chunks
-    {
-        get { return _chunks; }
-    }
-
     #endregion
 
     #region Methods
@@ -52,7 +42,6 @@ public class RestaurantBuilder : MonoBehaviour
     public void Build(RestaurantData data)
     {
         Clear();
-        Restaurant = data;
 
         // Slot order: the theme comes first because it places the chunk's spawn points.
         RestaurantProduct[] products =
@@ -104,7 +93,6 @@ public class RestaurantBuilder : MonoBehaviour
         }
         _chunks.Clear();
         PatronPlacement.Instance.Clear();
-        Restaurant = null;
     }
 
     private void BuildChunk(RestaurantData data, RestaurantProduct[] products, int chunk, bool alcove, Vector3 position)

@@ -21,7 +21,6 @@ public class RewardPopup : Popup
     public RewardPopup(string ui, bool nothingApplied)
     {
         _ui = ui;
-        NothingApplied = nothingApplied;
     }
 
     /// <summary>
@@ -48,8 +47,6 @@ public class RewardPopup : Popup
     {
         get { return _ui; }
     }
-
-    public bool NothingApplied { get; private set; }
 
     /// <summary>
     /// The amount shown, or 0 for none.

@@ -9,11 +9,6 @@ public class TipAnimator : MonoBehaviour
     private Animator _animator;
 
     /// <summary>
-    /// The name of the animation started last.
-    /// </summary>
-    public string CurrentAnimation { get; private set; }
-
-    /// <summary>
     /// Starts the named animation by setting it as a trigger. An empty name leaves the prefab's
     /// idle animation. The flag is false at the only caller and is not used.
     /// </summary>
@@ -24,7 +19,6 @@ public class TipAnimator : MonoBehaviour
             return;
         }
 
-        CurrentAnimation = animationName;
         if (_animator != null)
         {
             _animator.SetTrigger(animationName);

@@ -14,11 +14,6 @@ namespace Mediators.Tutorial
         public int Level { get; private set; }
         public ScreenPos ScreenPos { get; private set; }
 
-        /// <summary>
-        /// The sixth constructor value. Only "level5" passes it (as 0) and nothing reads it.
-        /// </summary>
-        public int Extra { get; private set; }
-
         private Action _onComplete;
         private Action _onEnd;
 
@@ -29,7 +24,6 @@ namespace Mediators.Tutorial
             Level = level;
             _onComplete = onComplete;
             ScreenPos = screenPos;
-            Extra = extra;
             _onEnd = onEnd;
         }
 
