@@ -1,16 +1,15 @@
-// Stand-in for UnityEngine.Animator: a state-machine animation player; records its parameters and state only.
+// Stand-in for UnityEngine.Animator: a state-machine animation player; records its parameters only.
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
     /// <summary>
-    /// Plays animation state machines. Here it only records the parameters it is given and the state asked for.
+    /// Plays animation state machines. Here it only records the parameters it is given.
     /// </summary>
     public class Animator : Behaviour
     {
         private readonly Dictionary<string, bool> _bools = new Dictionary<string, bool>();
         private readonly HashSet<string> _triggers = new HashSet<string>();
-        private string _state;
 
         public void SetTrigger(string name)
         {
@@ -20,21 +19,6 @@ namespace UnityEngine
         public void SetBool(string name, bool value)
         {
             _bools[name] = value;
-        }
-
-        public bool GetBool(string name)
-        {
-            bool value;
-            return _bools.TryGetValue(name, out value) && value;
-        }
-
-        /// <summary>
-        /// Switches to the named state.
-        /// </summary>
-        public void Play(string stateName)
-        {
-            _state = stateName;
-            _triggers.Clear();
         }
     }
 }

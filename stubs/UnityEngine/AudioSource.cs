@@ -10,8 +10,6 @@ namespace UnityEngine
 
         public float pitch { get; set; } = 1f;
 
-        public bool mute { get; set; }
-
         public bool loop { get; set; }
 
         public bool isPlaying { get; private set; }

@@ -15,10 +15,5 @@ namespace UnityEngine
         /// Whether the group's controls accept input.
         /// </summary>
         public bool interactable { get; set; } = true;
-
-        /// <summary>
-        /// Whether the group's graphics catch pointer events.
-        /// </summary>
-        public bool blocksRaycasts { get; set; } = true;
     }
 }

@@ -19,14 +19,6 @@ namespace UnityEngine
         public static Vector3 mousePosition { get; private set; }
 
         /// <summary>
-        /// True while the button is held (only button 0 exists).
-        /// </summary>
-        public static bool GetMouseButton(int button)
-        {
-            return button == 0 && _held;
-        }
-
-        /// <summary>
         /// True only in the frame the button went down.
         /// </summary>
         public static bool GetMouseButtonDown(int button)

@@ -19,14 +19,6 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// A blank RGBA texture (what a missing or placeholder image loads as).
-        /// </summary>
-        internal Texture2D(int width, int height)
-            : this(width, height, true)
-        {
-        }
-
-        /// <summary>
         /// A blank 1x1 texture.
         /// </summary>
         internal Texture2D()

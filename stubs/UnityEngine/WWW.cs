@@ -1,6 +1,5 @@
 // Stand-in for UnityEngine.WWW: fetches a URL (http(s) through HttpClient, file:// or a plain path from disk).
 using System;
-using System.Collections;
 using System.IO;
 using System.Net.Http;
 using System.Text;
@@ -9,10 +8,10 @@ namespace UnityEngine
 {
     /// <summary>
     /// A download. The whole fetch happens in the constructor, so <see cref="isDone"/> is already true when a
-    /// caller first looks; yielded from a coroutine it ends at once (it is an IEnumerator with no steps).
+    /// caller first looks.
     /// A relative path (plain or after <c>file://</c>) is read from under <see cref="Application.dataPath"/>.
     /// </summary>
-    public class WWW : IEnumerator
+    public class WWW
     {
         #region Variables and Properties
 
@@ -118,33 +117,6 @@ namespace UnityEngine
                 _bytes = new byte[0];
                 _error = e.Message;
             }
-        }
-
-        #endregion
-
-        #region IEnumerator
-
-        /// <summary>
-        /// Nothing left to wait for.
-        /// </summary>
-        public bool MoveNext()
-        {
-            return !isDone;
-        }
-
-        /// <summary>
-        /// Nothing to restart.
-        /// </summary>
-        public void Reset()
-        {
-        }
-
-        /// <summary>
-        /// Always null.
-        /// </summary>
-        public object Current
-        {
-            get { return null; }
         }
 
         #endregion
