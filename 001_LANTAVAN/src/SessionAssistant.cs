@@ -289,16 +289,12 @@ public class SessionAssistant : MonoBehaviour
 
     private void ShowOffer(LoseOfferProduct offer)
     {
-        string contents = string.Empty;
-        foreach (Product product in offer.products)
-        {
-            contents += " " + product.Id;
-        }
-        Debug.Log(string.Format("Lose offer {0}:{1} for {2} {3}", offer.Id, contents, offer.Price(Currency.Premium), Currency.Premium));
+        // The title says what ran out: a burner, the time or the moves.
+        string title = _burnerLost ? "loseOfferTitleBurner" : _profile.limitation == LimitationType.Time ? "loseOfferTitleTime" : "loseOfferTitle";
 
         // Closing the popup without an answer (Back) gives up too.
         bool answered = false;
-        PopupMachine.Spawn(new GenericPopup("loseOfferTitle", "loseOfferBody")
+        PopupMachine.Spawn(new LoseOfferPopup(title, offer)
             .AddButton("loseOfferBuy", ButtonStyle.Confirm, () => { answered = true; BuyOffer(offer); })
             .AddButton("loseOfferGiveUp", ButtonStyle.Reject, () => { answered = true; Fail(); })
             .AddCloseAction(() => { if (!answered) { Fail(); } })

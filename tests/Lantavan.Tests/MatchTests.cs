@@ -209,8 +209,8 @@ public class MatchTests
         Assert.All(burners, b => Assert.Equal(9, b.GetCurrentCount()));
 
         burners[0].SetCount(0);
-        string output = Game.Output(() => Game.Do("wait 1"));
-        Assert.Contains("Lose offer", output);
+        Game.Do("wait 1");
+        Assert.Contains("Ui_LoseOffer(Clone)/Title: A burner went out!", Game.Look());
         Game.Do("tap loseOfferGiveUp.Tap", "wait 0.5");
         Assert.True(PopupMachine.GetActiveOfType<WinStripPopup>().IsFromBurner);
         Assert.Contains("ui_WinStrip(Clone)/_levelText: Level failed", Game.Look());
@@ -224,9 +224,11 @@ public class MatchTests
         Play(8);
         Assert.Matches("Time 8[7-9]", Board());
         SessionAssistant.main.timeLeft = 0.5f;
-        string output = Game.Output(() => Game.Do("wait 1"));
-        Assert.Contains("Lose offer hb.lose.offer.0: hb.extend.time.15", output);
-        output = Game.Output(() => Game.Do("tap loseOfferGiveUp.Tap", "wait 0.5"));
+        Game.Do("wait 1");
+        string look = Game.Look();
+        Assert.Contains("Ui_LoseOffer(Clone)/Title: Out of time!", look);
+        Assert.Contains("Icons/hb.extend.time.15(Clone)/Name: +15 Seconds", look);
+        string output = Game.Output(() => Game.Do("tap loseOfferGiveUp.Tap", "wait 0.5"));
         Assert.Contains("GA NewProgressionEvent Fail | Level | Level 7", output);
         Assert.Contains("_levelText: Level failed", Game.Look());
         Assert.Equal(0, ProgressionMediator.GetLevelStars(7));
@@ -284,6 +286,10 @@ public class MatchTests
         Assert.False(GameControl.Instance.gameObject.GetComponentsInChildren<UnityEngine.UI.Image>().Single(i => i.name == "Settings").raycastTarget);
         GameControl.SetBoostersInteractable(false);
         Assert.False(GameControl.Instance.gameObject.GetComponentsInChildren<CanvasGroup>().Single(g => g.name == "Boosters").interactable);
+        Game.Do("tap OpenDebugPanel", "wait 1");
+        Assert.Contains("Popup: Ui_GameDebug(Clone)", Game.Look());
+        Game.Do("tap Close", "wait 1");
+        Assert.DoesNotContain("Ui_GameDebug", Game.Look());
     }
 
     [Fact]

@@ -32,6 +32,11 @@ public class RestaurantTests
         }
     }
 
+    private static int AlcoveShells()
+    {
+        return EngineLoop.AllObjects.Count(go => go != null && go.name == "hb.r.thm.fr.t3_alcoveShellBase(Clone)");
+    }
+
     private static float[] StatBarFills()
     {
         return Object.FindObjectOfType<RestaurantStatBar>().gameObject.GetComponentsInChildren<LerpImageFill>()
@@ -125,7 +130,14 @@ public class RestaurantTests
         Assert.Equal(0, Bank.Amount(Currency.Standard));
         Assert.Equal(2, PatronQueue.Level);
 
+        Bank.CreditCurrency(Currency.Standard, 1500);
+        Game.Do("tap Theme.Pressed", "tap hb.r.thm.fr.t3.TapItem", "wait 1");
+        Assert.Equal(2, AlcoveShells());
+        Game.Do("tap hb.r.thm.fr.t3.TapItem", "wait 2");
+        Assert.Equal(2, AlcoveShells());
+
         Game.Start(save);
+        Assert.Equal("hb.r.thm.fr.t3", RestaurantStateAssistant.Load().Theme.Id);
         Assert.Equal("hb.r.prp.fr.t3.a", RestaurantStateAssistant.Load().Background.Id);
         Assert.Contains("hb.r.prp.fr.t3.a", WalletAssistant.DurablePurchases);
     }
@@ -158,6 +170,7 @@ public class RestaurantTests
         Assert.Contains("Visit/Level: 1", look);
         Assert.Contains("Visit/Stars: 15", look);
         Assert.Contains("Visit/CelebVisits: 2", look);
+        Assert.Contains("StatBar/CurrentLevel: 1", look);
         Assert.DoesNotContain("Categories/", look);
     }
 
@@ -172,11 +185,20 @@ public class RestaurantTests
         Game.Do("wait 1");
         Assert.Contains("Popup: Ui_Tip_28", Game.Look());
 
+        WalletAssistant.AddDurablePurchase("hb.r.prp.md.t1.a");
+        WalletAssistant.AddDurablePurchase("hb.r.lght.it.t2");
+        WalletAssistant.AddDurablePurchase("hb.r.prp.fr.t3.a");
         Game.Do("tap Tapped", "wait 1");
         string look = Game.Look();
         Assert.True(((RestaurantState)StateMachine.State).InstantLoadCelebs);
         Assert.DoesNotContain("Ui_Tip_28", look);
         Assert.Contains("Popup: Ui_Tip_29", look);
+        Assert.Contains("Celebrities/Celebrity0/Name: Lil' Willy", look);
+        Assert.Contains("Celebrities/Celebrity0/Handle: @LilWilly", look);
+        Assert.Contains("Celebrities/Celebrity1/Items: Italian Lights II, French Decor III A", look);
+        int visiting = CelebrityHandler.VisitingCelebrity.chosenCelebrity.id;
+        Assert.Contains("Celebrity" + visiting + "/VisitingToday: Visiting today", look);
+        Assert.DoesNotContain("Celebrity" + (1 - visiting) + "/VisitingToday", look);
 
         Game.Do("tap Close", "wait 1", "tap Close", "wait 1");
         Assert.Contains("celeb", TutorialMediator.CheckPointsCleared);

@@ -251,6 +251,9 @@ public class ScreensTests
         WinLevel(4);
         Game.Do("tap TapNext", "wait 3");
         Assert.True(Showing<BoosterUnlockedPopup>());
+        string look = Game.Look();
+        Assert.Contains("Ui_BoosterUnlocked(Clone)/Name: Spatula", look);
+        Assert.Contains("Ui_BoosterUnlocked(Clone)/Icon: [sprite BoosterSpatula]", look);
         Assert.Equal(3, GameStateAssistant.GetBoosterCount(BoosterType.Spatula));
         Assert.True(GameStateAssistant.IsNonLinTuteComplete(TutorialData.UN_SPATULA));
         Assert.Contains("Achievement ThereIsNoSpoon 100%", Game.Output(() => SocialMediator.GameService.ShowAchievements()));
@@ -262,11 +265,14 @@ public class ScreensTests
         Landing();
         Game.Do("tap TapPlay", "wait 1", "tap Firework.HitButton", "wait 1");
         Assert.False(Object.FindObjectOfType<FireworkStartLevelBooster>().button.interactable);
+        Assert.Contains("Firework/Locked: Locked", Game.Look());
         Assert.False(Showing<BoosterPurchasePopup>());
         Game.Do("tap Close", "wait 1");
 
         GameStateAssistant.SetNonLinTuteComplete(TutorialData.UN_FIREWORK);
-        Game.Do("tap TapPlay", "wait 1", "tap Firework.HitButton", "wait 1");
+        Game.Do("tap TapPlay", "wait 1");
+        Assert.Contains("Firework/Add: +", Game.Look());
+        Game.Do("tap Firework.HitButton", "wait 1");
         Assert.True(Showing<BoosterPurchasePopup>());
         Game.Do("tap Close", "wait 1", "tap Close", "wait 1");
 
@@ -274,11 +280,11 @@ public class ScreensTests
         Game.Do("tap TapPlay", "wait 1");
         FireworkStartLevelBooster firework = Object.FindObjectOfType<FireworkStartLevelBooster>();
         Assert.True(firework.button.interactable);
-        Assert.Equal("2", firework.counterText.text);
+        Assert.Contains("Firework/Count: 2", Game.Look());
         Game.Do("tap Firework.HitButton");
-        Assert.True(firework.selectedInd.activeSelf);
+        Assert.Contains("Firework/Selected: Selected", Game.Look());
         Game.Do("tap Firework.HitButton");
-        Assert.False(firework.selectedInd.activeSelf);
+        Assert.DoesNotContain("Firework/Selected", Game.Look());
         Assert.False(Showing<BoosterPurchasePopup>());
     }
 

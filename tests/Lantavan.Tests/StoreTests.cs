@@ -281,9 +281,12 @@ public class StoreTests
         Landing();
         Game.Do("tap TapPlay", "wait 1", "tap TapPlay");
         MatchTurns.MovesRemaining = 0;
-        string output = Game.Output(() => Game.Do("wait 3", "tap Ui_Tip_1(Clone).Close", "wait 1"));
-        Assert.Contains("Lose offer hb.lose.offer.0: hb.extend.moves.5 for 10 Premium", output);
-        Assert.Contains("Buttons/loseOfferBuy: Continue", Game.Look());
+        Game.Do("wait 3", "tap Ui_Tip_1(Clone).Close", "wait 1");
+        string look = Game.Look();
+        Assert.Contains("Ui_LoseOffer(Clone)/Title: Out of moves!", look);
+        Assert.Contains("Icons/hb.extend.moves.5(Clone)/Name: +5 Moves", look);
+        Assert.Contains("Ui_LoseOffer(Clone)/Price: 10", look);
+        Assert.Contains("Buttons/loseOfferBuy: Continue", look);
 
         Bank.CreditCurrency(Currency.Premium, 10);
         Game.Do("tap loseOfferBuy.Tap", "wait 1");
