@@ -1,11 +1,9 @@
 using System.Collections.Generic;
-using System.Text;
 using UnityEngine;
-using UnityEngine.UI;
 
 /// <summary>
 /// The board: slots, chips, jelly and walls built from the level profile. It swaps chips, finds and
-/// destroys lines, lets chips fall and refills the board, and shows the board as text.
+/// destroys lines, lets chips fall and refills the board.
 /// </summary>
 public class FieldAssistant : MonoBehaviour
 {
@@ -26,15 +24,8 @@ public class FieldAssistant : MonoBehaviour
     [SerializeField]
     private Wall _wallPrefab;
 
-    /// <summary>
-    /// Shows the board, its limit, score and target as text.
-    /// </summary>
-    [SerializeField]
-    private Text _boardText;
-
     #endregion
 
-    private const string _COLOR_LETTERS = "RGBYPO";
     private const string _DROPPABLE = "Droppable";
 
     public static FieldAssistant main;
@@ -547,91 +538,6 @@ public class FieldAssistant : MonoBehaviour
     {
         int color = ColorOf(slot);
         return ColorOf(GetSlot(slot.x + dx, slot.y + dy)) == color && ColorOf(GetSlot(slot.x + 2 * dx, slot.y + 2 * dy)) == color;
-    }
-
-    #endregion
-
-    #region Display
-
-    /// <summary>
-    /// Writes the board into the board text: a header, then one row per line, top row first. Chips are
-    /// their colour letter (R G B Y P O), S a stone, D a droppable, '.' an empty slot; a second character
-    /// marks a bomb '*', a burner '!' or jelly '~'. '|' and '-' are walls; blanks are cells without slot.
-    /// </summary>
-    public void ShowBoard()
-    {
-        SessionAssistant session = SessionAssistant.main;
-        StringBuilder text = new StringBuilder();
-        text.AppendFormat("Level {0}  {1}  Score {2}  Target {3}", MatchMediator.CurrentLevelIndex + 1,
-            (_profile.limitation == LimitationType.Moves) ? "Moves " + session.MovesRemaining : "Time " + Mathf.CeilToInt(session.timeLeft),
-            session.score, TargetText());
-        text.AppendLine();
-        text.AppendFormat("Cell {0}px from the bottom left; cell (x, y) centre = ((x + 0.5) * {0}, (y + 0.5) * {0})", ControlAssistant.CellSize());
-        text.AppendLine();
-
-        for (int y = field.height - 1; y >= 0; y--)
-        {
-            text.Append(y).Append(' ');
-            for (int x = 0; x < field.width; x++)
-            {
-                Slot slot = _slots[x, y];
-                text.Append(CellText(slot));
-                text.Append((slot != null && slot.HasWall(Side.Right)) ? '|' : ' ');
-            }
-            text.AppendLine();
-
-            if (y > 0)
-            {
-                StringBuilder walls = new StringBuilder("  ");
-                bool any = false;
-                for (int x = 0; x < field.width; x++)
-                {
-                    bool wall = _slots[x, y] != null && _slots[x, y].HasWall(Side.Bottom);
-                    any |= wall;
-                    walls.Append(wall ? "-- " : "   ");
-                }
-                if (any) { text.AppendLine(walls.ToString()); }
-            }
-        }
-
-        text.Append("  ");
-        for (int x = 0; x < field.width; x++) { text.Append(x).Append(x < 10 ? "  " : " "); }
-
-        _boardText.text = text.ToString();
-    }
-
-    private string TargetText()
-    {
-        switch (_profile.target)
-        {
-            case FieldTarget.Jelly:
-                return "jelly left " + JellyRemaining;
-            case FieldTarget.Block:
-                return "stones " + StonesCrumbled + "/" + _profile.targetAmount;
-            case FieldTarget.SugarDrop:
-                return "droppables " + DroppablesCollected + "/" + _profile.targetAmount;
-            default:
-                return "score " + _profile.stars[0];
-        }
-    }
-
-    private static string CellText(Slot slot)
-    {
-        if (slot == null) { return "  "; }
-
-        Chip chip = slot.Chip;
-        char letter = '.';
-        char mark = (slot.jelly != null) ? '~' : ' ';
-        if (chip != null)
-        {
-            if (chip.GetComponent<StoneChip>() != null) { letter = 'S'; }
-            else if (chip.chipType == _DROPPABLE) { letter = 'D'; }
-            else if (chip.id >= 0 && chip.id < _COLOR_LETTERS.Length) { letter = _COLOR_LETTERS[chip.id]; }
-
-            if (chip.GetComponent<BaseBomb>() != null) { mark = '*'; }
-            else if (chip.GetComponent<BurnerChip>() != null) { mark = '!'; }
-        }
-        return new string(new[] { letter, mark });
     }
 
     #endregion

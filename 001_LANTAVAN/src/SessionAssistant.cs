@@ -55,7 +55,6 @@ public class SessionAssistant : MonoBehaviour
     private bool _moveMade;
     private bool _burnerLost;
     private int _offers;
-    private int _shownSeconds;
 
     /// <summary>
     /// No end-of-level move burn exists, so bombs are never created by one.
@@ -89,7 +88,6 @@ public class SessionAssistant : MonoBehaviour
 
         SugarTargetBar.UpdateIcons(profile.droppableMask);
         SugarTargetBar.ToggleRefresh(new int[] { MatchMediator.DroppablesRemaining() });
-        FieldAssistant.main.ShowBoard();
     }
 
     public void EventCounter()
@@ -175,11 +173,6 @@ public class SessionAssistant : MonoBehaviour
         {
             timeLeft -= Time.deltaTime;
             if (timeLeft < 0f) { timeLeft = 0f; }
-            if (Mathf.CeilToInt(timeLeft) != _shownSeconds)
-            {
-                _shownSeconds = Mathf.CeilToInt(timeLeft);
-                FieldAssistant.main.ShowBoard();
-            }
         }
 
         if (matching > 0) { return; }
@@ -209,7 +202,6 @@ public class SessionAssistant : MonoBehaviour
         {
             FieldAssistant.main.Shuffle();
         }
-        FieldAssistant.main.ShowBoard();
 
         if (_moveMade)
         {

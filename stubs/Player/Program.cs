@@ -1,4 +1,4 @@
-// Stand-in for the Unity player: starts the game's first scene and drives frames, taps and drags from standard input.
+// Stand-in for the Unity player: starts the game's first scene (or a test scene) and drives frames, taps and drags from standard input.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -6,39 +6,47 @@ using System.IO;
 using System.Reflection;
 using System.Text;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using UserInterface.System;
 
 /// <summary>
 /// The console "player". It sets the game's folders, creates the first scene's only object (the one carrying
-/// <c>Behaviour.Startup.StartUi</c>), runs frames and then reads one command per line:
-/// <c>wait S</c>, <c>tap [Object.]Method</c> or <c>tap Label</c>, <c>drag X1 Y1 X2 Y2</c>, <c>look</c>, <c>quit</c>.
+/// <c>Behaviour.Startup.StartUi</c>) or, when asked, a test scene's object, runs frames and then reads one command
+/// per line: <c>wait S</c>, <c>tap [Object.]Method</c> or <c>tap Label</c>, <c>drag X1 Y1 X2 Y2</c>, <c>look</c>, <c>quit</c>.
 /// </summary>
 public static class Program
 {
     #region Constants
 
     private const string GameFolder = "001_LANTAVAN";
+    private const string ScenesFolder = "Scenes/";
     private const int StartFrames = 5;
     private const int SettleFrames = 5;
     private const int DragSteps = 4;
+    private const string ColorLetters = "RGBYPO";
 
     #endregion
 
     #region Start
 
     /// <summary>
-    /// Arguments: <c>[GAME_FOLDER] [--save DIR]</c>.
+    /// Arguments: <c>[GAME_FOLDER] [--save DIR] [--scene NAME]</c>.
     /// </summary>
     public static int Main(string[] args)
     {
         string gameFolder = null;
         string saveFolder = "save";
+        string scene = null;
         for (int i = 0; i < args.Length; i++)
         {
             if (args[i] == "--save" && i + 1 < args.Length)
             {
                 saveFolder = args[++i];
+            }
+            else if (args[i] == "--scene" && i + 1 < args.Length)
+            {
+                scene = args[++i];
             }
             else if (gameFolder == null && !args[i].StartsWith("--"))
             {
@@ -56,7 +64,11 @@ public static class Program
             return 1;
         }
 
-        Start(gameFolder, saveFolder);
+        if (!Start(gameFolder, saveFolder, scene))
+        {
+            Console.Error.WriteLine("Scene " + scene + " not found: Demo, AppsFlyerDemo or SocialModuleDemo.");
+            return 1;
+        }
 
         string line;
         while ((line = Console.ReadLine()) != null)
@@ -85,17 +97,32 @@ public static class Program
     }
 
     /// <summary>
-    /// Sets the game's folders and starts the first scene: its only object carries StartUi.
+    /// Sets the game's folders and starts the first scene, whose only object carries StartUi, or instead the named
+    /// test scene: its only object, named after the scene, is the prefab <c>Scenes/NAME</c> (the test screen's
+    /// component with its parts). False if there is no such scene.
     /// </summary>
-    public static void Start(string gameFolder, string saveFolder)
+    public static bool Start(string gameFolder, string saveFolder, string scene = null)
     {
         Application.dataPath = Path.GetFullPath(gameFolder);
         Application.persistentDataPath = Path.GetFullPath(saveFolder);
         Directory.CreateDirectory(Application.persistentDataPath);
 
         EngineLoop.Reset();
-        new GameObject("Startup").AddComponent<Behaviour.Startup.StartUi>();
+        if (scene == null)
+        {
+            new GameObject("Startup").AddComponent<Behaviour.Startup.StartUi>();
+        }
+        else
+        {
+            GameObject prefab = Resources.Load<GameObject>(ScenesFolder + scene);
+            if (prefab == null)
+            {
+                return false;
+            }
+            UnityEngine.Object.Instantiate(prefab).name = scene;
+        }
         RunFrames(StartFrames);
+        return true;
     }
 
     /// <summary>
@@ -153,33 +180,25 @@ public static class Program
     }
 
     /// <summary>
-    /// Calls the public parameterless method a button would call: on the named active object's components when
-    /// the argument is <c>Object.Method</c>, else on the most recently created active object that has it (the top
-    /// popup's control, else the current state's UI control). If no method matches, the argument is the label of a
-    /// GUI button, pressed in the next frame. One frame runs afterwards.
+    /// Calls the public parameterless method a button would call: for <c>Object.Method</c>, on the named active
+    /// object's components; else on the top popup's control, else on the current screen's control. Failing those,
+    /// the argument is the label of a GUI button drawn in the last frame, pressed in the next frame. A tap that
+    /// finds none of these says so. One frame runs afterwards.
     /// </summary>
     private static void Tap(string argument)
     {
         int dot = argument.LastIndexOf('.');
-        bool called = false;
-        if (dot > 0)
+        bool called = dot > 0 && CallOn(argument.Substring(0, dot), argument.Substring(dot + 1));
+        if (!called && !Call(TopPopupControl(), argument) && !Call(ScreenControl(), argument))
         {
-            called = CallOn(argument.Substring(0, dot), argument.Substring(dot + 1));
-        }
-        if (!called)
-        {
-            called = CallOn(null, argument);
-        }
-        if (!called)
-        {
-            Console.WriteLine("player: press GUI button " + argument);
-            GUI.Press(argument);
+            Console.WriteLine(GUI.Press(argument) ? "player: press GUI button " + argument
+                : "player: tap " + argument + ": no such object, no control with that method and no GUI button with that label");
         }
         EngineLoop.Frame();
     }
 
     /// <summary>
-    /// Calls the method on the newest active object (with that name, if given) that has it; false if none has.
+    /// Calls the method on the newest active object with that name that has it; false if none has.
     /// </summary>
     private static bool CallOn(string objectName, string methodName)
     {
@@ -187,26 +206,61 @@ public static class Program
         for (int i = objects.Count - 1; i >= 0; i--)
         {
             GameObject go = objects[i];
-            if (go == null || !go.activeInHierarchy || (objectName != null && go.name != objectName))
+            if (go == null || !go.activeInHierarchy || go.name != objectName)
             {
                 continue;
             }
             foreach (Component component in go.GetComponentsInChildren<Component>())
             {
-                if (component.gameObject != go)
+                if (component.gameObject == go && Call(component, methodName))
                 {
-                    continue;
-                }
-                MethodInfo method = component.GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public, null, Type.EmptyTypes, null);
-                if (method != null)
-                {
-                    Console.WriteLine("player: tap " + go.name + "." + component.GetType().Name + "." + methodName);
-                    method.Invoke(component, null);
                     return true;
                 }
             }
         }
         return false;
+    }
+
+    /// <summary>
+    /// Calls the component's public parameterless method of that name; false if it has none.
+    /// </summary>
+    private static bool Call(Component component, string methodName)
+    {
+        MethodInfo method = component == null ? null
+            : component.GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public, null, Type.EmptyTypes, null);
+        if (method == null)
+        {
+            return false;
+        }
+        Console.WriteLine("player: tap " + component.gameObject.name + "." + component.GetType().Name + "." + methodName);
+        method.Invoke(component, null);
+        return true;
+    }
+
+    /// <summary>
+    /// The control of the top (last opened) popup, or null when no popup is open.
+    /// </summary>
+    private static AnimatedPopupControl TopPopupControl()
+    {
+        GameObject popups = GameObject.Find("Popups");
+        for (int i = popups == null ? -1 : popups.transform.childCount - 1; i >= 0; i--)
+        {
+            GameObject popup = popups.transform.GetChild(i).gameObject;
+            if (popup.activeInHierarchy)
+            {
+                return popup.GetComponent<AnimatedPopupControl>();
+            }
+        }
+        return null;
+    }
+
+    /// <summary>
+    /// The UI control of the current state (screen), or null.
+    /// </summary>
+    private static UiControl ScreenControl()
+    {
+        UiState state = StateMachine.State as UiState;
+        return state == null ? null : state.GetControl<UiControl>();
     }
 
     /// <summary>
@@ -227,8 +281,9 @@ public static class Program
     }
 
     /// <summary>
-    /// Prints the screen as text: every active object showing text (path: text), the sprites of active Images,
-    /// and the GUI labels drawn in the last frame.
+    /// Prints the screen as text: the state, the popups and screen with their tap methods, the match board, every
+    /// active object showing text (path: text), the sprites of active Images and how far they are turned, where
+    /// the controls that take a drag sit, and the GUI labels drawn in the last frame.
     /// </summary>
     private static void Look()
     {
@@ -247,6 +302,10 @@ public static class Program
                 Console.WriteLine("Screen: " + go.name + Buttons(control));
             }
         }
+        if (FieldAssistant.main != null && FieldAssistant.main.gameObject.activeInHierarchy && FieldAssistant.main.field != null)
+        {
+            Console.WriteLine("Board: " + Board(FieldAssistant.main));
+        }
 
         foreach (GameObject go in EngineLoop.AllObjects)
         {
@@ -264,12 +323,135 @@ public static class Program
             {
                 Console.WriteLine(PathOf(go) + ": [sprite " + image.sprite.name + "]");
             }
+            if (image != null && image.enabled && go.transform.localEulerAngles.z != 0f)
+            {
+                Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "{0}: [turned {1:0} degrees clockwise]",
+                    PathOf(go), ((360f - go.transform.localEulerAngles.z) % 360f + 360f) % 360f));
+            }
+            IPointerDownHandler draggable = go.GetComponent<IPointerDownHandler>();
+            RectTransform rect = go.transform as RectTransform;
+            if (draggable != null && rect != null && rect.sizeDelta.x > 0f && rect.sizeDelta.y > 0f)
+            {
+                Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "{0}: [{1}: drag within {2}x{3} around {4} {5}]",
+                    PathOf(go), draggable.GetType().Name, rect.sizeDelta.x, rect.sizeDelta.y, rect.position.x, rect.position.y));
+            }
         }
 
         if (GUI.LastDrawn.Count > 0)
         {
             Console.WriteLine("GUI: " + string.Join(" | ", GUI.LastDrawn));
         }
+    }
+
+    /// <summary>
+    /// The board as text: a header, then one row per line, top row first. Chips are their colour letter
+    /// (R G B Y P O), S a stone, D a droppable, '.' an empty slot; a second character marks a bomb '*', a burner '!'
+    /// or jelly '~'. '|' and '-' are walls; blanks are cells without slot.
+    /// </summary>
+    private static string Board(FieldAssistant board)
+    {
+        LevelProfile profile = MatchMediator.CurrentProfile;
+        SessionAssistant session = SessionAssistant.main;
+        StringBuilder text = new StringBuilder();
+        text.AppendFormat("Level {0}  {1}  Score {2}  Target {3}", MatchMediator.CurrentLevelIndex + 1,
+            (profile.limitation == LimitationType.Moves) ? "Moves " + session.MovesRemaining : "Time " + Mathf.CeilToInt(session.timeLeft),
+            session.score, TargetText(board, profile));
+        text.AppendLine();
+        text.AppendFormat("Cell {0}px from the bottom left; cell (x, y) centre = ((x + 0.5) * {0}, (y + 0.5) * {0})", ControlAssistant.CellSize());
+        text.AppendLine();
+
+        for (int y = board.field.height - 1; y >= 0; y--)
+        {
+            text.Append(y).Append(' ');
+            for (int x = 0; x < board.field.width; x++)
+            {
+                Slot slot = board.GetSlot(x, y);
+                text.Append(CellText(slot));
+                text.Append((slot != null && slot.HasWall(Side.Right)) ? '|' : ' ');
+            }
+            text.AppendLine();
+
+            if (y > 0)
+            {
+                StringBuilder walls = new StringBuilder("  ");
+                bool any = false;
+                for (int x = 0; x < board.field.width; x++)
+                {
+                    bool wall = board.GetSlot(x, y) != null && board.GetSlot(x, y).HasWall(Side.Bottom);
+                    any |= wall;
+                    walls.Append(wall ? "-- " : "   ");
+                }
+                if (any)
+                {
+                    text.AppendLine(walls.ToString());
+                }
+            }
+        }
+
+        text.Append("  ");
+        for (int x = 0; x < board.field.width; x++)
+        {
+            text.Append(x).Append(x < 10 ? "  " : " ");
+        }
+        return text.ToString();
+    }
+
+    /// <summary>
+    /// What is left to reach the level's target.
+    /// </summary>
+    private static string TargetText(FieldAssistant board, LevelProfile profile)
+    {
+        switch (profile.target)
+        {
+            case FieldTarget.Jelly:
+                return "jelly left " + board.JellyRemaining;
+            case FieldTarget.Block:
+                return "stones " + board.StonesCrumbled + "/" + profile.targetAmount;
+            case FieldTarget.SugarDrop:
+                return "droppables " + board.DroppablesCollected + "/" + profile.targetAmount;
+            default:
+                return "score " + profile.stars[0];
+        }
+    }
+
+    /// <summary>
+    /// A cell's two characters: what it holds and its mark.
+    /// </summary>
+    private static string CellText(Slot slot)
+    {
+        if (slot == null)
+        {
+            return "  ";
+        }
+
+        Chip chip = slot.Chip;
+        char letter = '.';
+        char mark = (slot.jelly != null) ? '~' : ' ';
+        if (chip != null)
+        {
+            if (chip.GetComponent<StoneChip>() != null)
+            {
+                letter = 'S';
+            }
+            else if (chip.chipType == "Droppable")
+            {
+                letter = 'D';
+            }
+            else if (chip.id >= 0 && chip.id < ColorLetters.Length)
+            {
+                letter = ColorLetters[chip.id];
+            }
+
+            if (chip.GetComponent<BaseBomb>() != null)
+            {
+                mark = '*';
+            }
+            else if (chip.GetComponent<BurnerChip>() != null)
+            {
+                mark = '!';
+            }
+        }
+        return new string(new[] { letter, mark });
     }
 
     #endregion

@@ -10,6 +10,7 @@ namespace UnityEngine
     public static class GUI
     {
         private static readonly List<string> _drawn = new List<string>();
+        private static readonly List<string> _buttons = new List<string>();
         private static readonly List<string> _pressed = new List<string>();
         private static readonly List<string> _armed = new List<string>();
 
@@ -30,11 +31,17 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Taps the button with this label: the first button drawn with it in the next frame returns true.
+        /// Taps the button with this label: the first button drawn with it in the next frame returns true. False
+        /// (nothing pressed) when no button with that label was drawn in the last frame.
         /// </summary>
-        public static void Press(string label)
+        public static bool Press(string label)
         {
+            if (!_buttons.Contains(label))
+            {
+                return false;
+            }
             _pressed.Add(label);
+            return true;
         }
 
         /// <summary>
@@ -43,6 +50,7 @@ namespace UnityEngine
         internal static void NextFrame()
         {
             _drawn.Clear();
+            _buttons.Clear();
             _armed.Clear();
             _armed.AddRange(_pressed);
             _pressed.Clear();
@@ -62,6 +70,7 @@ namespace UnityEngine
         internal static bool DrawButton(string text)
         {
             _drawn.Add(text);
+            _buttons.Add(text);
             return _armed.Remove(text);
         }
     }

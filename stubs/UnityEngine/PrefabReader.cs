@@ -14,7 +14,8 @@ namespace UnityEngine
     /// array of N blank placeholders, <c>[a, b]</c> an array of those values, <c>@Name</c> another resource,
     /// <c>/A/B</c> the object at that path from this prefab's root, or its component of the field's type);
     /// <c>/Name</c> starts a child object whose lines are indented under it. Null serialized fields are then given
-    /// placeholders, except those set to <c>null</c>.
+    /// placeholders, except those set to <c>null</c>. A Vector2 is written <c>x, y</c>; the line
+    /// <c>UnityEngine.RectTransform</c> names the object's own, whose properties (anchoredPosition, sizeDelta) can be set.
     /// </summary>
     internal static class PrefabReader
     {
@@ -208,6 +209,11 @@ namespace UnityEngine
             if (type == typeof(bool))
             {
                 return bool.Parse(text);
+            }
+            if (type == typeof(Vector2))
+            {
+                string[] xy = text.Split(',');
+                return new Vector2(float.Parse(xy[0], CultureInfo.InvariantCulture), float.Parse(xy[1], CultureInfo.InvariantCulture));
             }
             return Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
         }

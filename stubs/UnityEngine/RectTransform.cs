@@ -22,6 +22,7 @@ namespace UnityEngine
         public Vector2 sizeDelta
         {
             get { return SizeDelta; }
+            set { SizeDelta = value; }
         }
 
         /// <summary>

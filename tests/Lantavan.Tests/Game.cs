@@ -38,12 +38,13 @@ public static class Game
     }
 
     /// <summary>
-    /// Starts the game on a new save folder (or the given one, to restart on the same save) and returns it.
+    /// Starts the game (or the named test scene) on a new save folder (or the given one, to restart on the same
+    /// save) and returns it.
     /// </summary>
-    public static string Start(string save = null)
+    public static string Start(string save = null, string scene = null)
     {
         save = save ?? Path.Combine(Path.GetDirectoryName(Folder), "save-" + Guid.NewGuid().ToString("N"));
-        Program.Start(Folder, save);
+        Program.Start(Folder, save, scene);
         return save;
     }
 

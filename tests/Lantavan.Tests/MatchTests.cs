@@ -44,7 +44,6 @@ public class MatchTests
         {
             Paint(slot.x, slot.y, (slot.x + 2 * slot.y) % 4);
         }
-        Field.ShowBoard();
         Random.seed = 1;
     }
 
@@ -62,7 +61,7 @@ public class MatchTests
 
     private static string Board()
     {
-        return Game.Look().Split('\n').First(l => l.Contains("/Board: "));
+        return Game.Look().Split('\n').First(l => l.StartsWith("Board: "));
     }
 
     [Fact]
@@ -164,7 +163,6 @@ public class MatchTests
         Paint(1, 2, 1);
         Paint(2, 2, 1);
         Paint(4, 2, 1);
-        Field.ShowBoard();
         string before = Game.Look();
         Assert.Contains("|", before);
         Game.Do(Drag(4, 2, 3, 2), "wait 1");

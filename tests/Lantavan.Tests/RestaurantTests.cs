@@ -52,7 +52,7 @@ public class RestaurantTests
         Assert.True(ControlAssistant.LockGameControl);
         Assert.True(TutorialDarkener.IsActive());
 
-        Game.Do("tap TapSkip", "wait 1", "tap TapConfirm", "wait 1");
+        Game.Do("tap Ui_TutorialSkip(Clone).TapSkip", "wait 1", "tap Ui_TutorialSkip(Clone).TapConfirm", "wait 1");
         Assert.DoesNotContain("Ui_Tip_1", Game.Look());
         Assert.False(ControlAssistant.LockGameControl);
         Assert.False(TutorialDarkener.IsActive());
@@ -172,7 +172,7 @@ public class RestaurantTests
         Game.Do("wait 1");
         Assert.Contains("Popup: Ui_Tip_28", Game.Look());
 
-        Game.Do("tap Tapped", "wait 1");
+        Game.Do("tap Toot(Clone).Tapped", "wait 1");
         string look = Game.Look();
         Assert.True(((RestaurantState)StateMachine.State).InstantLoadCelebs);
         Assert.DoesNotContain("Ui_Tip_28", look);

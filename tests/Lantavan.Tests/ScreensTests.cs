@@ -105,9 +105,10 @@ public class ScreensTests
         }
         Assert.Contains("Achievements:", output);
 
-        Game.Do("tap TapCredits", "wait 1", "tap TapRateUs", "wait 1");
+        Game.Do("tap TapCredits", "wait 1", "tap Ui_Options(Clone).TapRateUs", "wait 1");
         Assert.True(Showing<CreditsPopup>() && Showing<RateRequestPopup>());
-        Game.Do("tap GoHome", "wait 2");
+        Assert.Contains("player: tap GoHome: no such object", Game.Output(() => Game.Do("tap GoHome", "wait 1")));
+        Game.Do("tap Ui_Options(Clone).GoHome", "wait 2");
         Assert.IsType<TitleState>(StateMachine.State);
     }
 
@@ -116,16 +117,12 @@ public class ScreensTests
     {
         Landing();
         Game.Do("tap TapOptions", "wait 1");
-        RadialSlider dial = Object.FindObjectOfType<OptionsControl>().soundRadial;
-        AudioController.Instance.ChangeSoundVolume(1f, false);
-        dial.SetPositionFromVolume(1f);
-        dial.OnPointerEnter(null);
-        dial.OnPointerDown(null);
-        // 0.9 of the dial: 30 + 0.9 * 270 = 273 degrees, clockwise from the dial's left.
-        Input.SetMouse(dial.transform.position + new Vector3(-5.23f, -99.86f, 0f), true);
-        EngineLoop.Frame();
-        Assert.Equal(0.9f, AudioController.Instance.soundFXVolume, 2);
-        Input.SetMouse(Vector3.zero, false);
+        Assert.Contains("SoundDial: [RadialSlider: drag within 300x300 around 340 1100]", Game.Look());
+        // Full volume puts the knob 300 degrees clockwise from the dial's left; dragged along the dial to its
+        // bottom (270 degrees) it gives (270 - 30) / 270.
+        Game.Do("drag 290 1013.4 340 1000");
+        Assert.Equal(240f / 270f, AudioController.Instance.soundFXVolume, 2);
+        Assert.Contains("SoundDial/Knob: [turned 270 degrees clockwise]", Game.Look());
     }
 
     [Fact]
@@ -287,7 +284,7 @@ public class ScreensTests
     {
         Landing();
         WinLevel(1);
-        Game.Do("tap TapLeaderboard", "wait 4");
+        Game.Do("tap SocialPanel(Clone).TapLeaderboard", "wait 4");
         LevelLeaderboardControl board = Object.FindObjectOfType<LevelLeaderboardControl>();
         var names = new List<string>();
         int mine = MatchMediator.CurrentProfile.stars[0];

@@ -7,7 +7,6 @@ using Ads;
 using SocialModule;
 using UnityEngine;
 using UnityEngine.SocialPlatforms;
-using UnityEngine.UI;
 using Xunit;
 
 public class SocialTests : IDisposable
@@ -23,7 +22,7 @@ public class SocialTests : IDisposable
         LandingLoggedOut();
         Game.Do("tap TapLeaderboards", "wait 0.5");
         Assert.All(Panels(), panel => Assert.Null(panel.userProfileImage.sprite));
-        string output = Game.Output(() => Game.Do("tap FacebookConnect", "wait 1", "tap InviteFriends", "wait 0.5"));
+        string output = Game.Output(() => Game.Do("tap FacebookConnect", "wait 1", "tap InviteFriendsPanel(Clone).InviteFriends", "wait 0.5"));
         Assert.True(SocialMediator.LoggedInToFb());
         Assert.Equal(new[] { "Robin Hart", "Casey Lee", "Morgan Diaz" }, Panels().Select(panel => panel.userName.text));
         Assert.All(Panels(), panel => Assert.NotNull(panel.userProfileImage.sprite));
@@ -51,24 +50,17 @@ public class SocialTests : IDisposable
     [Fact]
     public void SocialModuleDemoWorksButtonByButton()
     {
-        Game.Start();
-        SocialModuleDemo demo = new GameObject("SocialDemo").AddComponent<SocialModuleDemo>();
-        demo.init = Child<Text>(demo, "init");
-        demo.loggedIn = Child<Text>(demo, "loggedIn");
-        demo.userInfo = Child<Text>(demo, "userInfo");
-        demo.friend = Child<Text>(demo, "friend");
-        demo.invFriend = Child<Text>(demo, "invFriend");
-        demo.field = Child<InputField>(demo, "field");
-        demo.image = Child<Image>(demo, "image");
-        string output = Game.Output(() => Game.Do("tap SocialDemo.Init", "tap LogIn", "tap FetchFriends", "tap FetchInvFriends",
-            "tap ProfilePic", "tap Post", "tap PostPhoto", "wait 0.2", "tap Request"));
+        Game.Start(scene: "SocialModuleDemo");
+        string output = Game.Output(() => Game.Do("tap SocialModuleDemo.Init", "tap SocialModuleDemo.LogIn", "tap SocialModuleDemo.FetchFriends",
+            "tap SocialModuleDemo.FetchInvFriends", "tap SocialModuleDemo.ProfilePic", "tap SocialModuleDemo.Post", "tap SocialModuleDemo.PostPhoto",
+            "wait 0.2", "tap SocialModuleDemo.Request"));
         string look = Game.Look();
-        Assert.Contains("SocialDemo/init: init: True", look);
-        Assert.Contains("SocialDemo/loggedIn: True", look);
-        Assert.Contains("SocialDemo/userInfo: user info: 100001 Alex Baker", look);
-        Assert.Contains("SocialDemo/friend: Friend: 100002 Robin Hart", look);
-        Assert.Contains("SocialDemo/invFriend: Friend: 100005 Jordan Reed https://www.facebook.example/100005", look);
-        Assert.NotNull(demo.image.sprite);
+        Assert.Contains("SocialModuleDemo/init: init: True", look);
+        Assert.Contains("SocialModuleDemo/loggedIn: True", look);
+        Assert.Contains("SocialModuleDemo/userInfo: user info: 100001 Alex Baker", look);
+        Assert.Contains("SocialModuleDemo/friend: Friend: 100002 Robin Hart", look);
+        Assert.Contains("SocialModuleDemo/invFriend: Friend: 100005 Jordan Reed https://www.facebook.example/100005", look);
+        Assert.NotNull(UnityEngine.Object.FindObjectOfType<SocialModuleDemo>().image.sprite);
         Assert.Contains("result: sent: True", output);
         JsonArray posts = Facebook()["Posts"].AsArray();
         Assert.Equal("doot doot", (string)posts[posts.Count - 2]["Message"]);
@@ -103,7 +95,7 @@ public class SocialTests : IDisposable
     {
         LandingLoggedOut();
         string output = Game.Output(() => Game.Do("tap TapOptions", "wait 0.5", "tap TapSocialService", "tap Close", "wait 0.5",
-            "tap TapLeaderboards", "wait 0.5", "tap FacebookConnect", "wait 1", "tap GoToRestaurant", "wait 1",
+            "tap TapLeaderboards", "wait 0.5", "tap FacebookConnect", "wait 1", "tap LeaderboardPanel(Clone).GoToRestaurant", "wait 1",
             "tap TapBack", "wait 1", "tap TapOptions", "wait 0.5", "tap TapSocialService"));
         Assert.True(SocialMediator.GameService.IsLoggedIn);
         Assert.Contains("Achievement JustPoppingBy 100%", output);
@@ -159,15 +151,12 @@ public class SocialTests : IDisposable
     [Fact]
     public void AppsFlyerDemoValidatesReceiptAsUnconfirmed()
     {
-        Game.Start();
-        Game.Do("wait 0.5");
-        new GameObject("AppsFlyerDemo").AddComponent<AppsFlyerDemo>();
-        Game.Do("wait 0.1");
+        Game.Start(scene: "AppsFlyerDemo");
         Assert.Contains("GUI: 0/12 | Init Services | Validate Receipt | heck Deeplink", Game.Look());
-        string output = Game.Output(() => Game.Do("tap Validate Receipt", "tap Init Services"));
+        string output = Game.Output(() => Game.Do("tap Init Services", "tap Validate Receipt"));
+        Assert.Contains("AppsFlyer setAppsFlyerKey YOUR_APPSFLYER_DEV_KEY", output);
         Assert.Contains("AppsFlyer validateReceipt pelrilor.product 0.99 AUD", output);
         Assert.Contains("Unconfirmed error: Receipt validation failed", output);
-        Assert.Contains("AppsFlyer setAppsFlyerKey YOUR_APPSFLYER_DEV_KEY", output);
     }
 
     [Fact]
@@ -188,9 +177,7 @@ public class SocialTests : IDisposable
     [Fact]
     public void AdDemoFindsNoAds()
     {
-        Game.Start();
-        new GameObject("AdDemo").AddComponent<Demo>();
-        Game.Do("wait 0.1");
+        Game.Start(scene: "Demo");
         Assert.Contains("GUI: Mediation | Interstitial: False | VideoIncentivised: Fetch", Game.Look());
         string output = Game.Output(() => Game.Do("tap Mediation", "tap Interstitial: False", "tap VideoIncentivised: Fetch"));
         Assert.Contains("HeyzapAds ShowMediationTestSuite", output);
@@ -237,13 +224,6 @@ public class SocialTests : IDisposable
         Social.LoadAchievements(achievements => loaded = achievements);
         IAchievement found = loaded.FirstOrDefault(achievement => achievement.id == id);
         return found == null ? null : found.percentCompleted;
-    }
-
-    private static T Child<T>(Component parent, string name) where T : Component
-    {
-        GameObject child = new GameObject(name);
-        child.transform.SetParent(parent.transform, false);
-        return child.AddComponent<T>();
     }
 
     private static List<LeaderboardPanel> Panels()

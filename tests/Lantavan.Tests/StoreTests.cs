@@ -179,7 +179,7 @@ public class StoreTests
         Assert.Contains("hb.comp.christmassmall", File.ReadAllText(Path.Combine(save, "Deals")));
         Assert.Equal(1, PlayerPrefs.GetInt("dealsShown"));
 
-        Game.Do("tap TapDeal", "wait 1");
+        Game.Do("tap hb.comp.christmassmall_Icon(Clone).TapDeal", "wait 1");
         Assert.Contains("Ui_DealConfirmation(Clone)/Price: 199", Game.Look());
         Game.Do("tap TapBuy", "wait 1");
         Assert.Contains("Purchase failed", Game.Look());
