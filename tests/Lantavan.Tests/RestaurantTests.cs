@@ -57,7 +57,7 @@ public class RestaurantTests
         Assert.True(ControlAssistant.LockGameControl);
         Assert.True(TutorialDarkener.IsActive());
 
-        Game.Do("tap TapSkip", "wait 1", "tap TapConfirm", "wait 1");
+        Game.Do("tap Ui_TutorialSkip(Clone).TapSkip", "wait 1", "tap Ui_TutorialSkip(Clone).TapConfirm", "wait 1");
         Assert.DoesNotContain("Ui_Tip_1", Game.Look());
         Assert.False(ControlAssistant.LockGameControl);
         Assert.False(TutorialDarkener.IsActive());
@@ -188,7 +188,7 @@ public class RestaurantTests
         WalletAssistant.AddDurablePurchase("hb.r.prp.md.t1.a");
         WalletAssistant.AddDurablePurchase("hb.r.lght.it.t2");
         WalletAssistant.AddDurablePurchase("hb.r.prp.fr.t3.a");
-        Game.Do("tap Tapped", "wait 1");
+        Game.Do("tap Toot(Clone).Tapped", "wait 1");
         string look = Game.Look();
         Assert.True(((RestaurantState)StateMachine.State).InstantLoadCelebs);
         Assert.DoesNotContain("Ui_Tip_28", look);
