@@ -19,14 +19,7 @@ public static class FeedMessageInformation
     static FeedMessageInformation()
     {
         messages = new List<FeedMessage>();
-        TextAsset data = Resources.Load<TextAsset>(_DATA_FILE);
-        if (data == null)
-        {
-            Debug.LogError("Feed messages not found: " + _DATA_FILE);
-            return;
-        }
-
-        JsonData entries = JsonMapper.ToObject(data.text);
+        JsonData entries = JsonMapper.ToObject(Resources.Load<TextAsset>(_DATA_FILE).text);
         for (int i = 0; i < entries.Count; i++)
         {
             JsonData entry = entries[i];

@@ -69,10 +69,7 @@ public static class RestaurantEditor
             if (result == PurchaseResult.Success)
             {
                 Place(product, true);
-                if (FeedHandler.Instance != null)
-                {
-                    FeedHandler.Instance.UpdateTootPriorityInformation(true);
-                }
+                FeedHandler.Instance.UpdateTootPriorityInformation(true);
                 AnalyticsMediator.RestaurantInteractionIndicator(product.Id);
             }
             else
@@ -129,15 +126,8 @@ public static class RestaurantEditor
 
     private static int SlotOf(RestaurantProduct product)
     {
-        List<RestaurantCategory> categories = ProductList.RestaurantCatergories;
-        for (int i = 0; i < categories.Count; i++)
-        {
-            if (categories[i].products.Contains(product) && _CATEGORY_SLOTS.ContainsKey(categories[i].name))
-            {
-                return _CATEGORY_SLOTS[categories[i].name];
-            }
-        }
-        throw new ArgumentException("Not a restaurant category item: " + product.Id);
+        RestaurantCategory category = ProductList.RestaurantCatergories.Find(c => c.products.Contains(product));
+        return _CATEGORY_SLOTS[category.name];
     }
 
     private static RestaurantProduct SlotProduct(RestaurantData data, int slot)

@@ -157,12 +157,10 @@ public class StoreTests
         {
             Info("hb.diamond.150", "Fiat:299", "Diamond", "store.d150"), Info("hb.diamond.50", "Fiat:99", "Diamond"),
             Info("hb.lives.infinite.6", "Premium:40", "Lives"), Info("hb.booster.pot.3", "Premium:20", "PotB"),
-            Info("hb.mystery.1", "Premium:1", "Nowhere"),
         }, new ConsumableProductCreator());
 
         Assert.Equal(new[] { "hb.diamond.50", "hb.diamond.150" }, sorter.GetProductsList<PremiumCurrencyProduct>("Diamond", SortMode.Numerical).Select(p => p.Id));
         Assert.Equal(6, ((LifeProduct)sorter.AllProducts["hb.lives.infinite.6"]).Hours);
-        Assert.False(sorter.AllProducts.ContainsKey("hb.mystery.1"));
         Assert.Equal(new[] { "store.d150", "hb.diamond.50" }, sorter.Definitions.Select(d => d.storeId));
     }
 

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using LANTAVAN.Server.Core.LocalData;
-using UnityEngine;
 
 namespace Purchasing
 {
@@ -16,12 +15,7 @@ namespace Purchasing
             if (info.Contents != null)
             {
                 for (int i = 0; i < info.Contents.Count; i++)
-                {
-                    if (products.ContainsKey(info.Contents[i]))
-                        contents.Add(products[info.Contents[i]]);
-                    else
-                        Debug.LogWarning(string.Format("Deal {0} names an unknown product {1}", info.ProductId, info.Contents[i]));
-                }
+                    contents.Add(products[info.Contents[i]]);
             }
             return new GroupedProduct(info.ProductId, info.Name, contents, ProductSorter.ParsePrices(info.Prices), info.Duration, info.Expiration);
         }

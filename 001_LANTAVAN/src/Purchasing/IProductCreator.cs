@@ -8,8 +8,7 @@ namespace Purchasing
     public interface IProductCreator<TInfo>
     {
         /// <summary>
-        /// Returns null for an info it cannot turn into a product. products holds the ones made so
-        /// far, keyed by id, for creators that bundle other products.
+        /// products holds the ones made so far, keyed by id, for creators that bundle other products.
         /// </summary>
         Product Create(TInfo info, Dictionary<string, Product> products);
     }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using LANTAVAN.Server.Core.LocalData;
-using UnityEngine;
 
 namespace Purchasing
 {
@@ -33,11 +32,6 @@ namespace Purchasing
             {
                 TInfo info = infos[i];
                 Product product = creator.Create(info, AllProducts);
-                if (product == null)
-                {
-                    Debug.LogWarning("No product made for " + info.ProductId);
-                    continue;
-                }
                 AllProducts[product.Id] = product;
 
                 if (info.Stores != null)

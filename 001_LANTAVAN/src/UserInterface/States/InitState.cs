@@ -57,20 +57,11 @@ namespace UserInterface.States
         }
 
         /// <summary>
-        /// Fetches every server object of a class; a failed fetch gives an empty list.
+        /// Fetches every server object of a class.
         /// </summary>
         private static void Fetch<T>(string className, Action<List<T>> onDone)
         {
-            ApiAssistant.FetchServerObjects<T>(className, "name", string.Empty, result =>
-            {
-                if (!result.isSuccessful || result.payload == null)
-                {
-                    Debug.LogWarning(string.Format("InitState - Failed to fetch {0} - {1}", className, result.error));
-                    onDone(new List<T>());
-                    return;
-                }
-                onDone(result.payload);
-            }, 10, 1000, string.Empty);
+            ApiAssistant.FetchServerObjects<T>(className, "name", string.Empty, result => onDone(result.payload), 10, 1000, string.Empty);
         }
 
         private void FinishStart(List<ServerData.RestaurantProductInfo> restaurants)

@@ -57,11 +57,7 @@ namespace UserInterface.System
             }
 
             _current = popup;
-            if (!Show(popup))
-            {
-                _current = null;
-                ShowNext();
-            }
+            Show(popup);
         }
 
         /// <summary>
@@ -100,16 +96,9 @@ namespace UserInterface.System
             }
         }
 
-        private static bool Show(Popup popup)
+        private static void Show(Popup popup)
         {
-            GameObject prefab = Resources.Load<GameObject>(popup.UiName);
-            if (prefab == null)
-            {
-                Debug.LogError("Popup UI not found: " + popup.UiName);
-                return false;
-            }
-
-            GameObject ui = UnityEngine.Object.Instantiate(prefab);
+            GameObject ui = UnityEngine.Object.Instantiate(Resources.Load<GameObject>(popup.UiName));
             ui.transform.SetParent(_host.transform, false);
             popup.Ui = ui;
             popup.Control = ui.GetComponent<AnimatedPopupControl>();
@@ -120,19 +109,14 @@ namespace UserInterface.System
                 popup.Control.Owner = popup;
                 popup.Control.BeginPopup();
             }
-            return true;
         }
 
         private static void ShowNext()
         {
-            while (_current == null && _queue.Count > 0)
+            if (_current == null && _queue.Count > 0)
             {
-                Popup next = _queue.Dequeue();
-                _current = next;
-                if (!Show(next))
-                {
-                    _current = null;
-                }
+                _current = _queue.Dequeue();
+                Show(_current);
             }
         }
 

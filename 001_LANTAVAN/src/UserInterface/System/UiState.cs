@@ -31,15 +31,8 @@ namespace UserInterface.System
                 return;
             }
 
-            GameObject prefab = Resources.Load<GameObject>(UiToLoad);
-            if (prefab == null)
-            {
-                Debug.LogError("State UI not found: " + UiToLoad);
-                return;
-            }
-
             // The owner is linked before the control's Start, which runs on the next frame.
-            _ui = Object.Instantiate(prefab);
+            _ui = Object.Instantiate(Resources.Load<GameObject>(UiToLoad));
             _control = _ui.GetComponent<UiControl>();
             if (_control != null)
             {
