@@ -140,9 +140,7 @@ public static class CelebrityHandler
     private static CelebritySavedInfo GetSavedInfo()
     {
         int today = Today();
-        // Read from the prefs each time, so the visit follows the save that is loaded.
-        _saved = null;
-        if (PlayerPrefs.GetInt(_PREF_DAY) == today)
+        if (_saved == null && PlayerPrefs.GetInt(_PREF_DAY) == today)
         {
             int id = PlayerPrefs.GetInt(_PREF_ID, -1);
             Celebrity celebrity = id >= 0 && id < CelebrityStandin.celebrities.Count ? CelebrityStandin.celebrities[id] : null;

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using System.Runtime.CompilerServices;
 using UnityEngine;
 using Xunit;
@@ -38,11 +39,15 @@ public static class Game
     }
 
     /// <summary>
-    /// Starts the game on a new save folder (or the given one, to restart on the same save) and returns it.
+    /// Starts the game on a new save folder (or the given one, to restart on the same save) and returns it. What
+    /// game classes keep of a save in static fields for the rest of the process is dropped first, as a new
+    /// process would start without it.
     /// </summary>
     public static string Start(string save = null)
     {
         save = save ?? Path.Combine(Path.GetDirectoryName(Folder), "save-" + Guid.NewGuid().ToString("N"));
+        Forget(typeof(LANTAVAN.AssetLibrary.AssetLibraryAssistant), "_assetCatalogue", "_bundleCatalogue");
+        Forget(typeof(CelebrityHandler), "_saved");
         Program.Start(Folder, save);
         return save;
     }
@@ -94,6 +99,14 @@ public static class Game
             Console.SetOut(console);
         }
         return output.ToString();
+    }
+
+    private static void Forget(Type type, params string[] fields)
+    {
+        foreach (string field in fields)
+        {
+            type.GetField(field, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        }
     }
 
     private static string SourceFolder([CallerFilePath] string path = null)

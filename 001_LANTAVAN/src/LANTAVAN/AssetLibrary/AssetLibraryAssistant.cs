@@ -19,7 +19,6 @@ namespace LANTAVAN.AssetLibrary
         private const string _RESOURCE_BUNDLES = "ResourceBundles";
         private const string _BUNDLE_FILE_TYPE = ".unity3d";
 
-        private static string _savedFolder;
         private static Dictionary<string, string> _assetCatalogue;
         private static HashSet<string> _bundleCatalogue;
         private static Dictionary<string, List<string>> _resourceBundleCatalogue;
@@ -37,7 +36,6 @@ namespace LANTAVAN.AssetLibrary
         {
             get
             {
-                CheckSavedFolder();
                 if (_assetCatalogue == null)
                 {
                     _assetCatalogue = FileIO.FileExists(_ASSET_CATALOGUE_FILE)
@@ -60,7 +58,6 @@ namespace LANTAVAN.AssetLibrary
         {
             get
             {
-                CheckSavedFolder();
                 if (_bundleCatalogue == null)
                 {
                     _bundleCatalogue = FileIO.FileExists(_BUNDLE_CATALOGUE_FILE)
@@ -165,20 +162,6 @@ namespace LANTAVAN.AssetLibrary
 
             AssetCatalogue = assets;
             BundleCatalogue = bundles;
-        }
-
-        /// <summary>
-        /// The catalogues belong to the saved data they were read from; another save folder reads its own.
-        /// </summary>
-        private static void CheckSavedFolder()
-        {
-            if (_savedFolder != Application.persistentDataPath)
-            {
-                _savedFolder = Application.persistentDataPath;
-                _assetCatalogue = null;
-                _bundleCatalogue = null;
-                _loadedBundles.Clear();
-            }
         }
 
         /// <summary>
