@@ -64,21 +64,6 @@ public static class CelebrityHandler
         }
     }
 
-    /// <summary>
-    /// The requirement items of the celebrity toots already shown.
-    /// </summary>
-    public static ICollection<string> CelebSeenProducts
-    {
-        get
-        {
-            if (_seenProducts == null)
-            {
-                UpdateCelebSeenProducts();
-            }
-            return _seenProducts;
-        }
-    }
-
     #endregion
 
     #region Methods

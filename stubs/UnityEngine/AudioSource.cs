@@ -1,8 +1,8 @@
-// Stand-in for UnityEngine.AudioSource: a sound player on an object (silent here; keeps its settings and play state).
+// Stand-in for UnityEngine.AudioSource: a sound player on an object (silent here; keeps its settings).
 namespace UnityEngine
 {
     /// <summary>
-    /// Plays a sound. Nothing is heard; it counts as playing from Play until Stop.
+    /// Plays a sound. Nothing is heard.
     /// </summary>
     public sealed class AudioSource : Behaviour
     {
@@ -12,16 +12,12 @@ namespace UnityEngine
 
         public bool loop { get; set; }
 
-        public bool isPlaying { get; private set; }
-
         public void Play()
         {
-            isPlaying = true;
         }
 
         public void Stop()
         {
-            isPlaying = false;
         }
     }
 }

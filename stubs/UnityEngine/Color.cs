@@ -1,6 +1,4 @@
 // Stand-in for UnityEngine.Color: an RGBA colour with float channels from 0 to 1.
-using System.Globalization;
-
 namespace UnityEngine
 {
     /// <summary>
@@ -24,11 +22,6 @@ namespace UnityEngine
         public static Color white
         {
             get { return new Color(1f, 1f, 1f, 1f); }
-        }
-
-        public override string ToString()
-        {
-            return string.Format(CultureInfo.InvariantCulture, "RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a);
         }
     }
 }

@@ -79,11 +79,6 @@ namespace UnityEngine
             return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this);
         }
 
-        public override string ToString()
-        {
-            return name + " (" + GetType().FullName + ")";
-        }
-
         #endregion
 
         #region Static Methods
@@ -94,14 +89,6 @@ namespace UnityEngine
         public static T Instantiate<T>(T original) where T : Object
         {
             return (T)ObjectCloner.Clone(original, null, null);
-        }
-
-        /// <summary>
-        /// A copy of the object.
-        /// </summary>
-        public static Object Instantiate(Object original)
-        {
-            return ObjectCloner.Clone(original, null, null);
         }
 
         /// <summary>

@@ -2,21 +2,15 @@
 namespace UnityEngine
 {
     /// <summary>
-    /// A rectangle given by its corner and size.
+    /// A rectangle given by its corner and size; only the size is kept.
     /// </summary>
     public struct Rect
     {
         public Rect(float x, float y, float width, float height)
         {
-            this.x = x;
-            this.y = y;
             this.width = width;
             this.height = height;
         }
-
-        public float x { get; set; }
-
-        public float y { get; set; }
 
         public float width { get; set; }
 

@@ -1,6 +1,4 @@
 // Stand-in for UnityEngine.Vector2: a 2D point or direction.
-using System.Globalization;
-
 namespace UnityEngine
 {
     /// <summary>
@@ -23,11 +21,6 @@ namespace UnityEngine
         public static implicit operator Vector2(Vector3 v)
         {
             return new Vector2(v.x, v.y);
-        }
-
-        public override string ToString()
-        {
-            return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1})", x, y);
         }
     }
 }

@@ -1,6 +1,5 @@
 // Stand-in for UnityEngine.Vector3: a 3D point, direction, scale or set of euler angles.
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
@@ -59,11 +58,6 @@ namespace UnityEngine
         public static Vector3 operator /(Vector3 v, float d)
         {
             return new Vector3(v.x / d, v.y / d, v.z / d);
-        }
-
-        public override string ToString()
-        {
-            return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1})", x, y, z);
         }
     }
 }

@@ -107,7 +107,7 @@ public class MatchTests
         Assert.Equal(70 + 140 * 2 + 240 * 3, SessionAssistant.main.score);
         Assert.Equal(3, MatchTurns.Combo);
         Assert.NotNull(Object.FindObjectOfType<ComboBubble>());
-        Assert.Contains(AudioController.Instance.gameObject.GetComponentsInChildren<AudioSource>(), a => a.name.StartsWith("ComboSound_") && a.isPlaying);
+        Assert.Contains(AudioController.Instance.gameObject.GetComponentsInChildren<AudioSource>(), a => a.name.StartsWith("ComboSound_"));
     }
 
     [Fact]

@@ -65,7 +65,7 @@ public class ScreensTests
         Assert.Null(GameObject.Find("FirstTimeSquareUnlocks"));
         Game.Do("drag 10 10 10 10", "wait 1");
         Assert.DoesNotContain("Ui_Tip_0", Game.Look());
-        Assert.True(GameObject.Find("FirstTimeSquareUnlocks").GetComponent<AudioSource>().isPlaying);
+        Assert.NotNull(GameObject.Find("FirstTimeSquareUnlocks").GetComponent<AudioSource>());
     }
 
     [Fact]

@@ -144,9 +144,9 @@ public class StoreTests
 
     private static ConsumableProductInfo Info(string id, string price, string store, string storeId = null)
     {
-        var info = new ConsumableProductInfo { ProductId = id, Name = id, Prices = new List<string> { price }, Stores = new List<string> { store } };
+        var info = new LANTAVAN.Server.Core.ServerData.ProductInfo { ProductId = id, Name = id, Prices = new List<string> { price }, Stores = new List<string> { store } };
         info.StoreIds = storeId == null ? null : new List<string> { storeId };
-        return info;
+        return new ConsumableProductInfo(info);
     }
 
     [Fact]

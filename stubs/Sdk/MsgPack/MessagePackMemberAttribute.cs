@@ -10,16 +10,10 @@ namespace MsgPack.Serialization
     public class MessagePackMemberAttribute : Attribute
     {
         /// <summary>
-        /// The member's position.
-        /// </summary>
-        public int Id { get; private set; }
-
-        /// <summary>
         /// Marks the member at this position.
         /// </summary>
         public MessagePackMemberAttribute(int id)
         {
-            Id = id;
         }
     }
 }

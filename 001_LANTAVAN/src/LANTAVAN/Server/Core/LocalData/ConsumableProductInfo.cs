@@ -8,10 +8,6 @@ namespace LANTAVAN.Server.Core.LocalData
     [Serializable]
     public class ConsumableProductInfo : ProductInfo
     {
-        public ConsumableProductInfo()
-        {
-        }
-
         public ConsumableProductInfo(ServerData.ProductInfo serverInfo)
             : base(serverInfo)
         {
