@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Text.Json.Nodes;
 using Ads;
+using Purchasing;
 using SocialModule;
 using UnityEngine;
 using UnityEngine.SocialPlatforms;
@@ -211,6 +212,35 @@ public class SocialTests : IDisposable
         Assert.DoesNotContain("Ads:Shown", output);
         Assert.Contains("Ads:Clicked", output);
         Assert.Contains("Ads:Failed", output);
+    }
+
+    [Fact]
+    public void WinOffersALoadedAdAndWatchingItPaysTheLevelCoinsAgain()
+    {
+        LandingLoggedOut();
+        Assert.True(MatchMediator.LoadLevel(4));
+        Heyzap.HeyzapAds.RewardedVideoLoaded = true;
+        string output;
+        try
+        {
+            output = Game.Output(() =>
+            {
+                UserInterface.System.PopupMachine.Spawn(new WinPopup(3, 0, 5000));
+                Game.Do("wait 0.5", "tap ShowAd", "wait 6");
+            });
+        }
+        finally
+        {
+            Heyzap.HeyzapAds.RewardedVideoLoaded = false;
+        }
+        Assert.Contains("Ads:Shown", output);
+        Assert.Contains("Ads:IncentiviedComplete", output);
+        int total = int.Parse(Game.Look().Split('\n').First(l => l.Contains("/Total: ")).Split(' ').Last());
+        int coins = Bank.Amount(Currency.Standard);
+        Game.Do("tap TapNext", "wait 2");
+        Assert.Contains("Popup: Ui_AdReward(Clone)", Game.Look());
+        Game.Do("tap TapClaim", "wait 1");
+        Assert.Equal(coins + total, Bank.Amount(Currency.Standard));
     }
 
     private static void LandingLoggedOut()

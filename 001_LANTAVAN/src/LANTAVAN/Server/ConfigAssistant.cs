@@ -5,7 +5,7 @@ namespace LANTAVAN.Server
 {
     /// <summary>
     /// The game's settings, read from Resources/Config.json: where the server and the bundle files are,
-    /// the store page and the feature flags.
+    /// the store page, the feature flags and the ads publisher id.
     /// </summary>
     public static class ConfigAssistant
     {
@@ -39,6 +39,11 @@ namespace LANTAVAN.Server
         /// </summary>
         public static int ChapterInfoCount;
 
+        /// <summary>
+        /// The publisher's id that the ads SDK is started with.
+        /// </summary>
+        public static string HeyzapPublisherId;
+
         #endregion
 
         #region Methods
@@ -54,6 +59,7 @@ namespace LANTAVAN.Server
             StoreUrl = (string)config["StoreUrl"];
             UseFacebookInvite = (bool)config["UseFacebookInvite"];
             ChapterInfoCount = (int)config["ChapterInfoCount"];
+            HeyzapPublisherId = (string)config["HeyzapPublisherId"];
         }
 
         #endregion

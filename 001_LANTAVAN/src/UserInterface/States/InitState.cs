@@ -10,7 +10,7 @@ using ServerData = LANTAVAN.Server.Core.ServerData;
 namespace UserInterface.States
 {
     /// <summary>
-    /// The first state after startup. It loads the settings and the saved user, starts the store and the
+    /// The first state after startup. It loads the settings and the saved user, starts the store, the ads and the
     /// catalogue (product infos from the server), analytics, chapters and the asset downloader, spawns the
     /// persistent overlay and then hands over to the title screen.
     /// </summary>
@@ -40,6 +40,7 @@ namespace UserInterface.States
 
             // The contract must be in place before ProductList.Init starts billing.
             Store.Init(new PurchaseContract());
+            Ads.AdVendor.Init(ConfigAssistant.HeyzapPublisherId);
 
             Fetch<ServerData.ProductInfo>("ConsumableProductInfo", consumables =>
             {
