@@ -194,8 +194,14 @@ public class StoreTests
 
         Game.Start(save);
         NewProcessDeals();
+        GroupedProduct christmas = ProductList.GetCurrentDeal();
+        Assert.Equal("hb.comp.christmassmall", christmas.Id);
+
+        christmas.ExpirationDate = DateTime.UtcNow.AddMinutes(-1);
+        ProductList.SetDealExpired(christmas);
         GroupedProduct small = ProductList.GetCurrentDeal();
         Assert.Contains(small, ProductList.SmallDeals);
+        Assert.NotEqual("hb.comp.christmassmall", small.Id);
 
         Game.Start(save);
         NewProcessDeals();
@@ -212,7 +218,7 @@ public class StoreTests
     {
         Game.Start();
         NewProcessDeals();
-        var shown = new Dictionary<string, DateTime> { { "hb.comp.small.1", DateTime.UtcNow.AddHours(-2) }, { "hb.comp.small.2", DateTime.UtcNow.AddHours(-1) } };
+        var shown = new Dictionary<string, DateTime> { { "hb.comp.small.1", DateTime.UtcNow.AddHours(-2) }, { "hb.comp.small.2", DateTime.UtcNow.AddHours(-1) }, { "hb.comp.christmassmall", DateTime.UtcNow.AddHours(-3) } };
         FileIO.WriteToDisk(FileIO.SerializeToString(shown), "Deals", string.Empty);
         Assert.Equal("hb.comp.small.1", ProductList.GetCurrentDeal().Id);
 
