@@ -140,10 +140,10 @@ public static class Achievements
             if (ach.completed)
                 return;
 
-            // The cached achievement's percentCompleted is not updated here, so repeated calls
-            // before a reload add to the old value.
+            // The cached achievement keeps the new total, so repeated calls before a reload add up.
             var progress = ach.percentCompleted;
             progress += percentCompleted;
+            ach.percentCompleted = progress;
             Social.ReportProgress(ach.id, progress, result =>
             {
                 if (result)

@@ -44,6 +44,7 @@ public static class AnalyticsMediator
     public static int LastFailedLevel { get; private set; }
     private static List<IAnalytic> _services = new List<IAnalytic>();
     private static int _totalPurchasedCurrency = -1;
+    private static bool _socialDimensionSent;
 	/// <summary>
 	/// -1 means not yet computed. The first read sums the stored receipts, and later reads use the
 	/// cached total.
@@ -200,12 +201,14 @@ public static class AnalyticsMediator
     }
 
     /// <summary>
-    /// Only ever raises the stored level. A lower or equal level changes nothing and sends nothing.
+    /// Only ever raises the stored level. A lower or equal level changes nothing and sends nothing,
+    /// except on the session's first call, SetDimensions at startup, which sends the stored level.
     /// </summary>
     private static void SetSocialDimension(int level)
     {
-        if (_Storage.socialLevel < level)
+        if (_Storage.socialLevel < level || !_socialDimensionSent)
         {
+            _socialDimensionSent = true;
             //set SocialLevel
             List<string> values =
                 new List<string>() {

@@ -8,17 +8,24 @@ using Heyzap;
 public class Demo : MonoBehaviour
 {
 	private string logString;
+	private System.Action<Ads.AdState> _interstitialListener;
 
 	void Start ()
 	{
 		// Init must run before the listener is attached and before OnGUI queries availability.
 		Ads.AdVendor.Init("YOUR_HEYZAP_PUBLISHER_ID");
-		Ads.AdVendor.InterstitialListener += (Ads.AdState result) =>
+		_interstitialListener = (Ads.AdState result) =>
 		{
 			// Each interstitial state change is appended, so the log grows for the life of this
 			// object.
 			logString += "Interst: " + result + "\n";
 		};
+		Ads.AdVendor.InterstitialListener += _interstitialListener;
+	}
+
+	void OnDestroy ()
+	{
+		Ads.AdVendor.InterstitialListener -= _interstitialListener;
 	}
 
 	private void OnGUI()

@@ -155,8 +155,11 @@ public class FeedHandler : MonoBehaviour
             _puzzlesSincePurchase = 0;
             PlayerPrefs.SetInt("PuzzlesSincePurchase", 0);
             _puzzlesPlayed = 0;
+            PlayerPrefs.SetInt("PuzzlesPlayed", 0);
             _decorStatus = false;
+            PlayerPrefs.SetInt("DecorStatus", 0);
             _positiveStatus = false;
+            PlayerPrefs.SetInt("PositiveStatus", 0);
             StopContinuedFeed();
 
             if (StateMachine.State is LandingState)

@@ -269,10 +269,8 @@ public class GameAnalyticsWrapper : IAnalytic
 			string source,
 			bool valid)
 	{
-        //clean number
-        cost = cost.Replace(".",string.Empty);
-        if (cost.Length > 2)
-            cost = cost.Substring(1);
+        //clean number: only its digits, e.g. "$12.34" gives 1234
+        cost = System.Text.RegularExpressions.Regex.Replace(cost, "[^0-9]", string.Empty);
 
         int intCost;
         int.TryParse(cost,out intCost);

@@ -117,9 +117,9 @@ public class GetLifeControl : AnimatedPopupControl
             }
 
             _timerText.text = str;
+            _timerHeaderText.text = LocalizationMediator.Localize("getLifeTimeUnlimited");
 
-            // Returning early skips the header and refill amount, so those keep whatever text they
-            // last had.
+            // Returning early skips the refill amount, so it keeps whatever text it last had.
             return;
         }
 

@@ -197,12 +197,13 @@ public class RestaurantStatBar : MonoBehaviour {
 		SetBarTime(_BASIC_BAR, duration);
 		float endPos = 1;
 		_loopSrc = AudioController.Instance.PlayLoop("RestaurantGainXP");
+		int startLevel = current;
 
 		while(current <= target)
 		{
-			// startPos is zero for every pass after the first, so the event fires once per level
+			// The first pass shows the level already reached, so the event fires once per level
 			// actually entered.
-			if(startPos == 0) 
+			if(current > startLevel) 
 				AnalyticsMediator.FireDiscreteEvent("Restaurant:Levelup:Level", current);
 			_currentLevel.SetTo(current);
 			_nextLevel.SetTo(current+1);

@@ -47,10 +47,10 @@ public class LeaderboardPanel : MonoBehaviour
                 return;
 
             userProfileImage.sprite = SpriteTools.SpriteFromTexture(img);
+            friendInfo.image = userProfileImage.sprite;
         });
 
-        // This reads the sprite before the asynchronous picture callback may have run, so the
-        // visit screen can get the placeholder.
+        // The placeholder until the asynchronous picture callback replaces it.
         friendInfo.image = userProfileImage.sprite;
 
         // Total stars is the sum of per-level stars, e.g. [3, 2, 1] gives 6.

@@ -113,6 +113,7 @@ public abstract class StartLevelBooster : MonoBehaviour {
 
 		button.interactable = !locked;
 		icon.color = (locked)?new Color(1f,1f,1f,.44f):Color.white;
+		unlockedIcon.SetActive(!locked);
 		lockedIcon.SetActive(locked);
 
 		// The counter text is left as is when the count is zero, since its indicator is hidden.

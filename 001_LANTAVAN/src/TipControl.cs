@@ -119,6 +119,7 @@ public class TipControl : AnimatedPopupControl {
 		if(_closeAfterOpen) {
 			_closeAfterOpen = false;
 			Close();
+			return;
 		}
 
 		TutorialSkipButton.Show();

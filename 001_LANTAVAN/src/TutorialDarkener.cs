@@ -41,6 +41,7 @@ public static class TutorialDarkener
     {
         if (_current == null) { return; }
         Object.Destroy(_current);
+        _current = null;
 
         if (GameControl.Instance != null) { GameControl.Instance.SettingsHide(false); }
     }

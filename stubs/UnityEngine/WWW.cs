@@ -11,7 +11,7 @@ namespace UnityEngine
     /// caller first looks.
     /// A relative path (plain or after <c>file://</c>) is read from under <see cref="Application.dataPath"/>.
     /// </summary>
-    public class WWW
+    public class WWW : IDisposable
     {
         #region Variables and Properties
 
@@ -120,5 +120,13 @@ namespace UnityEngine
         }
 
         #endregion
+
+        /// <summary>
+        /// Lets go of the download's bundle; the stand-in holds no native buffers.
+        /// </summary>
+        public void Dispose()
+        {
+            _assetBundle = null;
+        }
     }
 }

@@ -66,6 +66,20 @@ public class RestaurantTests
     }
 
     [Fact]
+    public void TipClosedWhileOpeningLeavesNoSkipButton()
+    {
+        Landing();
+        Game.Do("tap TapPlay", "wait 1", "tap TapPlay");
+        while (!Game.Look().Contains("Popup: Ui_Tip_1"))
+        {
+            Game.Do("wait 0.1");
+        }
+        Game.Do("tap Close", "wait 1");
+        Assert.DoesNotContain("Ui_Tip_1", Game.Look());
+        Assert.DoesNotContain("Ui_TutorialSkip", Game.Look());
+    }
+
+    [Fact]
     public void RestaurantTourWaitsForThreeLevelsThenRunsStepByStepAndBuysTheTable()
     {
         ToLandingAtSet("restaurant");
@@ -140,6 +154,10 @@ public class RestaurantTests
         Assert.Equal("hb.r.thm.fr.t3", RestaurantStateAssistant.Load().Theme.Id);
         Assert.Equal("hb.r.prp.fr.t3.a", RestaurantStateAssistant.Load().Background.Id);
         Assert.Contains("hb.r.prp.fr.t3.a", WalletAssistant.DurablePurchases);
+
+        bool saved = false;
+        RestaurantStateAssistant.Save(RestaurantStateAssistant.Load(), () => saved = true);
+        Assert.True(saved);
     }
 
     [Fact]

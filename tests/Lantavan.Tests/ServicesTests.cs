@@ -79,6 +79,7 @@ public class ServicesTests
             AnalyticsMediator.FirePurchaseEvent("hb.diamond.150", "AUD", "receipt", "sig", "2.99", "Store", true);
         });
         Assert.Equal(1, Count(output, "GA NewDesignEvent Indicator:FirstPurchase"));
+        Assert.Contains(" | 299 | Purchase | hb.diamond.150 | Store", output);
         Assert.Contains("GA NewDesignEvent Purchase:FirstPurchase:TimeAfter | 0", output);
         Assert.Contains("GA NewDesignEvent Purchase:FirstPurchase:hb.diamond.50", output);
         Assert.DoesNotContain("Purchase:FirstPurchase:hb.diamond.150", output);
@@ -153,6 +154,30 @@ public class ServicesTests
         Assert.DoesNotContain("hb.r.wndw.fr.t1", output);
 
         Assert.DoesNotContain("Downloaded Asset bundle", Game.Output(() => Download(meta)));
+    }
+
+    [Fact]
+    public void FailedBundleIsQueuedAgainOnTheNextCheck()
+    {
+        Fresh();
+        string bundle = Path.Combine(Path.GetDirectoryName(Game.Folder), "stubs", "Server", "Bundles", "Standalone", "hb.r.thm.fr.t1.unity3d");
+        string[] meta = { Meta("hb.r.thm.fr.t1", DateTime.UtcNow, "Standalone"), Meta("hb.r.common", DateTime.UtcNow, "Standalone") };
+        string output;
+        File.Move(bundle, bundle + ".away");
+        try
+        {
+            output = Game.Output(() => Download(meta));
+        }
+        finally
+        {
+            File.Move(bundle + ".away", bundle);
+        }
+        Assert.Contains("Error loading asset bundle: hb.r.thm.fr.t1", output);
+        Assert.Contains("Downloaded Asset bundle = hb.r.common", output);
+
+        output = Game.Output(() => Download(meta));
+        Assert.Contains("Downloaded Asset bundle = hb.r.thm.fr.t1", output);
+        Assert.DoesNotContain("hb.r.common", output);
     }
 
     [Fact]
@@ -258,7 +283,7 @@ public class ServicesTests
             {
                 string name = entry.Split('"')[3];
                 string bundle = Path.Combine(server, "Bundles", "Standalone", name + ".unity3d");
-                if (name != "hb.r.missing" && !File.Exists(bundle))
+                if (name != "hb.r.missing" && !File.Exists(bundle) && !File.Exists(bundle + ".away"))
                     ZipFile.Open(bundle, ZipArchiveMode.Create).Dispose();
             }
             AssetDownloader downloader = new GameObject("Downloader").AddComponent<AssetDownloader>();

@@ -114,7 +114,7 @@ public class SocialTests : IDisposable
         Assert.False(Achievements.GetAchievementStatus(id));
         Achievements.UpdateAchievement(id, 25);
         Assert.Equal(65, ServiceProgress(id));
-        Achievements.UpdateAchievement(id, 60);
+        Achievements.UpdateAchievement(id, 35);
         Assert.Equal(100, ServiceProgress(id));
         Achievements.Init();
         Assert.True(Achievements.GetAchievementStatus(id));

@@ -169,7 +169,7 @@ namespace LANTAVAN.AssetLibrary
 					else
 					{
 						// This records the time of queueing rather than UpdatedAt. It is saved
-						// before the download happens.
+						// before the download happens, and dropped again if the download fails.
 						Dictionary<string, DateTime> bundles = ResourceBundlesDownloaded;
 						if (!bundles.ContainsKey(metaData.Name))
 						{
@@ -364,6 +364,10 @@ namespace LANTAVAN.AssetLibrary
 				if (www.error != null)
 				{
 					Debug.LogError("Bundle Download Exception : Error loading asset bundle: " + AssetDownloadQueue[0].Name + " - Error: " + www.error);
+					// A failed bundle no longer counts as downloaded, so the next check queues it again.
+					Dictionary<string, DateTime> bundles = ResourceBundlesDownloaded;
+					bundles.Remove(AssetDownloadQueue[0].Name);
+					ResourceBundlesDownloaded = bundles;
 					// A failed bundle is not counted in completedSegments, so TotalSegments drops
 					// by one.
 					AssetDownloadQueue.RemoveAt(0);
@@ -396,6 +400,7 @@ namespace LANTAVAN.AssetLibrary
 
 					yield return null;
 				}
+				www.Dispose();
 			}
 			
 			for (int i = 0; i < bundleContents.Count; i++) 

@@ -30,6 +30,11 @@ namespace LANTAVAN.Server
             // This runs after both fields are assigned, so the change mark covers the complete new
             // layout.
             UserAssistant.User.GameState.NewChanges(); 
+
+            if (callback != null)
+            {
+                callback();
+            }
         }
 
         //Just load the restaurant, anyone can call this.
