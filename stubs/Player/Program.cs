@@ -19,7 +19,7 @@ public static class Program
 {
     #region Constants
 
-    private const string GameFolder = "001_LANTAVAN";
+    private const string GameFolder = "Lantavan";
     private const string ScenesFolder = "Scenes/";
     private const int StartFrames = 5;
     private const int SettleFrames = 5;

@@ -16,7 +16,7 @@ public static class Game
     private static string _copy;
 
     /// <summary>
-    /// The copied game folder (001_LANTAVAN, with stubs/Server beside it as in the repository).
+    /// The copied game folder (Lantavan, with stubs/Server beside it as in the repository).
     /// </summary>
     public static string Folder
     {
@@ -25,14 +25,14 @@ public static class Game
             if (_copy == null)
             {
                 string repo = SourceFolder();
-                while (!Directory.Exists(Path.Combine(repo, "001_LANTAVAN")))
+                while (!Directory.Exists(Path.Combine(repo, "Lantavan")))
                 {
                     repo = Path.GetDirectoryName(repo);
                 }
                 string root = Path.Combine(Path.GetTempPath(), "lantavan-tests-" + Guid.NewGuid().ToString("N"));
-                Copy(Path.Combine(repo, "001_LANTAVAN", "Resources"), Path.Combine(root, "001_LANTAVAN", "Resources"));
+                Copy(Path.Combine(repo, "Lantavan", "Resources"), Path.Combine(root, "Lantavan", "Resources"));
                 Copy(Path.Combine(repo, "stubs", "Server"), Path.Combine(root, "stubs", "Server"));
-                _copy = Path.Combine(root, "001_LANTAVAN");
+                _copy = Path.Combine(root, "Lantavan");
             }
             return _copy;
         }
