@@ -40,10 +40,10 @@ public class BoosterAirdrop : Booster<BoosterAirdrop>
         _oddRun = false;
     }
 
-    private void AllowControlInput(bool b)
+    private void AllowControlInput(bool allow)
     {
         if (ControlAssistant.main == null) { return; }
-        ControlAssistant.main.enabled = b;
+        ControlAssistant.main.enabled = allow;
     }
 
     private IEnumerator CreationEffect()
@@ -109,16 +109,16 @@ public class BoosterAirdrop : Booster<BoosterAirdrop>
 
         var airdropAnim = MatchResources.Effect.GetAirdropResource();
 
-        var spawn = (airdropAnim != null) ? (GameObject) Object.Instantiate(airdropAnim) : null;
+        var spawn = (airdropAnim != null) ? Object.Instantiate(airdropAnim) : null;
         if (spawn != null)
         {
             spawn.transform.position = slot.slot.transform.position;
             // The plane sprite is mirrored for left-side drops.
             if (!_oddRun)
             {
-                var newLoc = spawn.transform.localScale;
-                newLoc.x = -newLoc.x;
-                spawn.transform.localScale = newLoc;
+                var scale = spawn.transform.localScale;
+                scale.x = -scale.x;
+                spawn.transform.localScale = scale;
             }
         }
         // Each drop takes 0.7 + 1.0 + 0.3 = 2.0 seconds, so three drops take about 6 seconds.

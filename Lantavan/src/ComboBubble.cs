@@ -59,14 +59,14 @@ public class ComboBubble : PoolableMonoBehaviour
     /// </summary>
     public static void Play(bool isLarge = false)
     {
-        ComboBubble obj = (isLarge) ? MatchPools.Instance.GetLargeComboBubble() : MatchPools.Instance.GetComboBubble();
+        ComboBubble bubble = (isLarge) ? MatchPools.Instance.GetLargeComboBubble() : MatchPools.Instance.GetComboBubble();
         // An index of -1 means this pooled bubble never got a numbered text, so no voice is played
         // for it.
-        if (obj._index >= 0 && MatchTurns.CanVoiceSoundPlay())
+        if (bubble._index >= 0 && MatchTurns.CanVoiceSoundPlay())
         {
-            AudioController.Instance.PlaySound("ComboSound_" + obj._index, 1f, false, 0.1f, 0f, 1f, false, true, 0.2f);
+            AudioController.Instance.PlaySound("ComboSound_" + bubble._index, 1f, false, 0.1f, 0f, 1f, false, true, 0.2f);
         }
-        obj.transform.position = Vector3.zero;
+        bubble.transform.position = Vector3.zero;
     }
 
     /// <summary>
@@ -74,8 +74,8 @@ public class ComboBubble : PoolableMonoBehaviour
     /// </summary>
     public static void PlayFinal()
     {
-        ComboBubble obj = MatchPools.Instance.GetFinalComboBubble();
-        if (obj != null) obj.transform.position = Vector3.zero;
+        ComboBubble bubble = MatchPools.Instance.GetFinalComboBubble();
+        if (bubble != null) bubble.transform.position = Vector3.zero;
     }
 
     /// <summary>
@@ -86,15 +86,15 @@ public class ComboBubble : PoolableMonoBehaviour
     {
         // Custom bubbles come from the effect resources, not the combo pools, and the text is only
         // set when the object has this component.
-        GameObject res = MatchResources.Effect.GetComboBubble();
-        if (res == null) { return; }
+        GameObject bubbleObject = MatchResources.Effect.GetComboBubble();
+        if (bubbleObject == null) { return; }
 
-        ComboBubble bubble = res.GetComponent<ComboBubble>();
+        ComboBubble bubble = bubbleObject.GetComponent<ComboBubble>();
         if (bubble != null)
         {
             bubble.SetText(tag);
         }
         
-        res.transform.position = Vector3.zero;
+        bubbleObject.transform.position = Vector3.zero;
     }
 }
