@@ -84,16 +84,14 @@ public static class AnalyticsMediator
 
         //AppsFlyer Wrapper
         AppsFlyerWrapper appsFlyer = AppsFlyerWrapper.GetInstance();
-        var servId = string.Empty;
-        servId = "YOUR_APPSFLYER_APP_ID";
         appsFlyer.Init("YOUR_APPSFLYER_DEV_KEY",
-            servId, firstPlay, "YOUR_GOOGLE_API_KEY");
-        _services.Add(appsFlyer as IAnalytic);
+            "YOUR_APPSFLYER_APP_ID", firstPlay, "YOUR_GOOGLE_API_KEY");
+        _services.Add(appsFlyer);
 
         //GameAnalytics Wapper
         _gameAnalytics = new GameAnalyticsWrapper();
         _gameAnalytics.Init(string.Empty, string.Empty, firstPlay);
-        _services.Add(_gameAnalytics as IAnalytic);
+        _services.Add(_gameAnalytics);
 
         if (LogEvents)
 		{
@@ -147,10 +145,10 @@ public static class AnalyticsMediator
 		int sum = 0;
 		for (int i = 0; i < fiatReceipts.Count; i++)
 		{
-			string[] s1 = fiatReceipts[i].Split(new char[] { ',' });
-			s1 = s1[0].Split(new char[] { ':' });
+			string[] parts = fiatReceipts[i].Split(new char[] { ',' });
+			parts = parts[0].Split(new char[] { ':' });
 
-			string key = s1.Length > 1 ? s1[1] : string.Empty;
+			string key = parts.Length > 1 ? parts[1] : string.Empty;
 			if (string.IsNullOrEmpty(key))
 			{
 				continue;

@@ -52,8 +52,8 @@ public class AppsFlyerWrapper : IDeepLinker, IAnalytic, IPurchaseValidater {
 		// The SDK replies by this object name and the method names passed below, so the name and
 		// those strings must stay in step.
 		GameObject gameObject = new GameObject("AppsFlyerTrackerCallbacks");
-		AppsFlyerTrackerCallbacks a = gameObject.AddComponent<AppsFlyerTrackerCallbacks>();
-		a.Init(this);
+		AppsFlyerTrackerCallbacks callbacks = gameObject.AddComponent<AppsFlyerTrackerCallbacks>();
+		callbacks.Init(this);
 		AppsFlyer.loadConversionData("AppsFlyerTrackerCallbacks", "didReceiveConversionData", "didReceiveConversionDataWithError");
 		AppsFlyer.createValidateInAppListener("AppsFlyerTrackerCallbacks", "didFinishValidateReceipt", "didFinishValidateReceiptWithError");
 
