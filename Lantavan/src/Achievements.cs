@@ -60,8 +60,7 @@ public static class Achievements
                     Debug.Log("Got " + achievements.Length + " achievement instances");
                     for (int i = 0; i < achievements.Length; i++)
                     {
-                        IAchievement achi = achievements[i];
-                        _playerAchievements.Add(achi);
+                        _playerAchievements.Add(achievements[i]);
                     }
                 }
             }

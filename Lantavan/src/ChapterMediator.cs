@@ -22,10 +22,10 @@ public static class ChapterMediator
         public Dictionary<int, int> chipOverrides{get; private set;}
         public bool unpack{get; private set;}
         
-        public ChapterInformation(string reg, string count, string grid, string reward, bool unpackager, Dictionary<int, int> chipSkips = null)
+        public ChapterInformation(string reg, string countryCode, string grid, string reward, bool unpackager, Dictionary<int, int> chipSkips = null)
         {
             region = reg;
-            country = count;
+            country = countryCode;
             gridId = grid;
             rewardId = reward;
             unpack = unpackager;
