@@ -28,7 +28,7 @@ public class LevelLeaderboardControl : AnimatedPopupControl
     private List<RectTransform> _panels = new List<RectTransform>();
     private List<PersonPanel> _people = new List<PersonPanel>();
     private List<float> _panelPositions = new List<float>();
-    private float _windowHeight, _contentSize, _panelheight;
+    private float _windowHeight, _contentSize, _panelHeight;
     private int _targetPos, _startPos;
     private bool _animateOnFetchReturn;
     private bool _fetchedFriends;
@@ -70,7 +70,7 @@ public class LevelLeaderboardControl : AnimatedPopupControl
     {
         // get the level target to start animation from user's actual position
         int target = Mediators.ProgressionMediator.GetLevelScore(level);
-        int offest = Random.Range(minLevelAboveTarget, maxLevelAboveTarget);
+        int offset = Random.Range(minLevelAboveTarget, maxLevelAboveTarget);
 
         bool foundPlayer = false;
 
@@ -91,11 +91,11 @@ public class LevelLeaderboardControl : AnimatedPopupControl
             if (!foundPlayer && friends[i].Data.Scores[level] < target)
             {
                 _targetPos = i;
-                _startPos = i + offest;
+                _startPos = i + offset;
                 foundPlayer = true;
             }
 
-            // spawn player at first free spot after offest
+            // spawn player at first free spot after offset
             if (foundPlayer && i == _startPos)
             {
                 SpawnPanel(user, i, level, true);
@@ -188,7 +188,7 @@ public class LevelLeaderboardControl : AnimatedPopupControl
         _contentSize = contentParent.sizeDelta.y;
 
         // Assumes all panels are the same height.
-        _panelheight = _contentSize / _panels.Count;
+        _panelHeight = _contentSize / _panels.Count;
 
         scroller.normalizedPosition = new Vector2(0, NormalisedPos(_startPos));
     }
@@ -270,7 +270,7 @@ public class LevelLeaderboardControl : AnimatedPopupControl
     /// </summary>
     float NormalisedPos(int panel)
     {
-        float pos = _panelheight * panel;
+        float pos = _panelHeight * panel;
         pos -= _windowHeight * 0.35f;
         return 1f - Mathf.Clamp(pos / (_contentSize - _windowHeight), 0, 1);
     }
@@ -307,12 +307,12 @@ public class LevelLeaderboardControl : AnimatedPopupControl
         int panelPos = startPos;
         // Each step swaps the player one place up; steps run faster or slower along speedCurve,
         // between 0.1 and 1.2 seconds each.
-        float panels = startPos - targetPos;
+        float steps = startPos - targetPos;
 
         while (panelPos > targetPos)
         {
             AudioController.Instance.PlaySound("UpLeaderboard", 1f);
-            float progression = (startPos - panelPos) / panels;
+            float progression = (startPos - panelPos) / steps;
             progression = Mathf.Clamp01(speedCurve.Evaluate(progression));
             float duration = Mathf.Lerp(0.1f, 1.2f, progression);
 
