@@ -46,8 +46,8 @@ public class LeaderboardsControl : AnimatedPopupControl
                 
                 // The first panel templates map to the first places; every place beyond the last
                 // template reuses the last one.
-                LeaderboardPanel origObj = panels[Mathf.Min(i, panels.Length-1)];
-                LeaderboardPanel currPanel = Instantiate(origObj);
+                LeaderboardPanel template = panels[Mathf.Min(i, panels.Length-1)];
+                LeaderboardPanel currPanel = Instantiate(template);
 
                 currPanel.transform.SetParent(scrollListParent, false);
                 if (i <= 2)
@@ -90,8 +90,7 @@ public class LeaderboardsControl : AnimatedPopupControl
         if (!result.Succeeded)
             return;
 
-        int ii = scrollListParent.childCount- 1 ;
-        for (int i = ii; i >= 0; --i)
+        for (int i = scrollListParent.childCount - 1; i >= 0; --i)
             Destroy(scrollListParent.GetChild(i).gameObject);
 
         PopulateLeaderboard();
