@@ -301,9 +301,7 @@ public class FeedHandler : MonoBehaviour
 		FeedMessage toot = ReturnMessage(FeedType.Upgraded);
 
 		// Add to queue but dont confuse existing queue
-		FeedMessage storeMessage = toot;
-
-		TriggerFeedMessage(-1, false, storeMessage);
+		TriggerFeedMessage(-1, false, toot);
 	}
 
 	/// <summary>
@@ -438,7 +436,7 @@ public class FeedHandler : MonoBehaviour
 				// interpolated value. Otherwise it is the raw target at index tootsSeen, so
 				// tootProgressionTargets needs an entry at that index.
 				if(tootsToDate == tootsSeen) {
-					if (Mediators.ProgressionMediator.GetCompletedLevels() >= CalculateRevisedTootIndex(celebrity, tootsSeen))
+					if (Mediators.ProgressionMediator.GetCompletedLevels() >= CalculateRevisedTootTarget(celebrity, tootsSeen))
 					{
 						return FetchUnseenTweet(celebrity);
 					}
@@ -573,18 +571,18 @@ public class FeedHandler : MonoBehaviour
 	/// with integer division truncating. Targets [10, 20, 30] with 2 seen: 10+5=15, then
 	/// 15+15/2=22. tootProgressionTargets needs more than seenToots entries.
 	/// </summary>
-	private int CalculateRevisedTootIndex(Celebrity celebrity, int seenToots)
+	private int CalculateRevisedTootTarget(Celebrity celebrity, int seenToots)
 	{
-		int targetIndex = celebrity.tootProgressionTargets[0];
+		int revisedTarget = celebrity.tootProgressionTargets[0];
 
 		for (int i = 0; i < seenToots; i++)
 		{
 			// Calulate a target surrounding the seen targets
-			int target = Mathf.CeilToInt((float)(celebrity.tootProgressionTargets[i + 1] - targetIndex))/2;
-			targetIndex += target;
+			int step = Mathf.CeilToInt(celebrity.tootProgressionTargets[i + 1] - revisedTarget)/2;
+			revisedTarget += step;
 		}
 
-		return targetIndex;
+		return revisedTarget;
 	}
 
 	/// <summary>
