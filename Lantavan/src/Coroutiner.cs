@@ -41,7 +41,7 @@ public class Coroutiner : MonoBehaviour {
 	
 	public static void WaitTimeThenAction(Action action, float time)
 	{
-		_Instance.StartCoroutine(_Instance._WaitTimethenAction(action, time));
+		_Instance.StartCoroutine(_Instance._WaitTimeThenAction(action, time));
 	}
 	
 	private IEnumerator _WaitEndOfFrameThenAction(Action action)
@@ -56,7 +56,7 @@ public class Coroutiner : MonoBehaviour {
 		if(action != null) action();
 	}
 	
-	private IEnumerator _WaitTimethenAction(Action action, float time)
+	private IEnumerator _WaitTimeThenAction(Action action, float time)
 	{
 		yield return new WaitForSeconds(time);
 		if(action != null) action();
@@ -100,7 +100,7 @@ public class Coroutiner : MonoBehaviour {
 			timer += Time.deltaTime;
 			
 			if(timeoutProgressReporter != null)
-				timeoutProgressReporter(timer / (float)timeout);
+				timeoutProgressReporter(timer / timeout);
 			
 			yield return null;
 			

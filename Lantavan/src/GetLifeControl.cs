@@ -102,21 +102,21 @@ public class GetLifeControl : AnimatedPopupControl
 
         if (LifeTracker.Instance.UnlimitedLives())
         {
-            string str = "";
+            string timeText = "";
             // At one hour or more only whole hours are shown, rounded up: 2h 10m remaining shows
             // as 3.
             if (remaining >= System.TimeSpan.FromHours(1))
             {
                 var hours = remaining.Hours;
-                str = string.Format(LocalizationMediator.Localize("getLifeTimeHours"), hours+1);
+                timeText = string.Format(LocalizationMediator.Localize("getLifeTimeHours"), hours+1);
             }
             else
             {
                 // Under an hour shows minutes and seconds, e.g. 45m 7s as "45:07".
-                str = string.Format("{0:00}:{1:00}", remaining.Minutes, remaining.Seconds);
+                timeText = string.Format("{0:00}:{1:00}", remaining.Minutes, remaining.Seconds);
             }
 
-            _timerText.text = str;
+            _timerText.text = timeText;
             _timerHeaderText.text = LocalizationMediator.Localize("getLifeTimeUnlimited");
 
             // Returning early skips the refill amount, so it keeps whatever text it last had.
