@@ -39,8 +39,8 @@ public static class MatchScore
         if (chip.parentSlot == null || chip.parentSlot.slot == null) { return score; }
 
         // Jelly under the chip adds 1200, so a perfect chip on jelly gives 3200.
-        var j = FieldAssistant.main.GetJelly(chip.parentSlot.slot.x, chip.parentSlot.slot.y);
-        if (j != null)
+        var jelly = FieldAssistant.main.GetJelly(chip.parentSlot.slot.x, chip.parentSlot.slot.y);
+        if (jelly != null)
         {
             score += GREASE_SCORE;
         }
@@ -73,13 +73,13 @@ public static class MatchScore
         {
             // The bubble sits at the centre of the bounding box, not the average: chips at x 0, 1
             // and 4 place it at x 2.
-            var b = new Bounds(chips[0].transform.position, Vector3.zero);
+            var bounds = new Bounds(chips[0].transform.position, Vector3.zero);
             for (int i = 1; i < chips.Length; i++)
             {
-                b.Encapsulate(chips[i].transform.position);
+                bounds.Encapsulate(chips[i].transform.position);
             }
 
-            pos = b.center;
+            pos = bounds.center;
         }
 
         // A negative color falls back to the first chip's id.
@@ -126,24 +126,24 @@ public static class MatchScore
         score = score + score * MatchTurns.Combo + bonus;
 
 
-        var trans = new Vector3(0, 0, 0);
+        var position = new Vector3(0, 0, 0);
         if (positions != null && positions.Count > 0)
         {
             for (int i = 0; i < positions.Count; i++)
             {
-                trans += positions[i];
+                position += positions[i];
             }
 
             // Unlike the array overload, this uses the plain average of the positions.
-            trans /= positions.Count;
+            position /= positions.Count;
         }
         else
         {
             // A null or empty list uses the central chip's position.
-            trans = centralChip.transform.position;
+            position = centralChip.transform.position;
         }
 
-        ProcessScore(score, trans, centralChip.id);
+        ProcessScore(score, position, centralChip.id);
 
         // Tick the combo here because we are using event count to know when to create booms
         MatchTurns.AddCombo();
@@ -170,9 +170,9 @@ public static class MatchScore
         ProcessScore(DROPPABLE_SCORE, chip.transform.position, -1);
     }
 
-    public static void ScoreObstacle(Vector3 transform)
+    public static void ScoreObstacle(Vector3 position)
     {
-        ProcessScore(OBSTACLE_SCORE, transform, -1);
+        ProcessScore(OBSTACLE_SCORE, position, -1);
     }
 
     public static void ScorePerfect(Chip[] chips)
