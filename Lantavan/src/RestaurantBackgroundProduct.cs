@@ -37,18 +37,18 @@ public class RestaurantBackgroundProduct : RestaurantProduct
       _objectsIndex = 0;
       return null;
     }
-    GameObject obj = null;
+    GameObject prop = null;
 
     if (objectIds != null)
     {
-      obj = Instantiate(AssetLibraryAssistant.Load<GameObject>(objectIds[_objectsIndex]), Vector3.zero, Quaternion.identity) as GameObject;
-      SetLightIndex();
+      prop = Instantiate(AssetLibraryAssistant.Load<GameObject>(objectIds[_objectsIndex]), Vector3.zero, Quaternion.identity) as GameObject;
+      SetObjectsIndex();
     }
     else if (!IsEmpty())
     {
-      obj = Instantiate(AssetLibraryAssistant.Load<GameObject>(Id + "_prop"), Vector3.zero, Quaternion.identity) as GameObject;
+      prop = Instantiate(AssetLibraryAssistant.Load<GameObject>(Id + "_prop"), Vector3.zero, Quaternion.identity) as GameObject;
     }
-    return obj;
+    return prop;
   }
 
   public override bool OnDisplay()
@@ -94,7 +94,7 @@ public class RestaurantBackgroundProduct : RestaurantProduct
   /// <summary>
   /// Wraps to 0 after the last id, in the same way as the window cycle.
   /// </summary>
-  private void SetLightIndex()
+  private void SetObjectsIndex()
   {
     _objectsIndex++;
 

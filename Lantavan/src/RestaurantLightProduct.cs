@@ -26,7 +26,7 @@ public class RestaurantLightProduct : RestaurantProduct
   {
 
     bool hideLamps = false;
-    RestaurantThemeProduct trp = product as RestaurantThemeProduct;
+    RestaurantThemeProduct theme = product as RestaurantThemeProduct;
 
     if (chunk == 0)
     {
@@ -37,8 +37,8 @@ public class RestaurantLightProduct : RestaurantProduct
     // restState.Feature must be a RestaurantFeatureProduct here.
     if (chunk == restState.size - 1)
     {
-      RestaurantFeatureProduct rfp = restState.Feature as RestaurantFeatureProduct;
-      if (!rfp.Id.Contains("empty") && !rfp.ShowLight)
+      RestaurantFeatureProduct feature = restState.Feature as RestaurantFeatureProduct;
+      if (!feature.Id.Contains("empty") && !feature.ShowLight)
       {
         hideLamps = true;
       }
@@ -60,9 +60,9 @@ public class RestaurantLightProduct : RestaurantProduct
 
     if (lightInfo.hasWallLight)
     {
-        // trp must be non-null here. For ".t3" themes the chunks at size-1 and size+1 get no wall
+        // theme must be non-null here. For ".t3" themes the chunks at size-1 and size+1 get no wall
         // light.
-        if (!trp.Id.Contains(".t3") || (chunk != restState.size - 1 && chunk != restState.size - 1 + 2))
+        if (!theme.Id.Contains(".t3") || (chunk != restState.size - 1 && chunk != restState.size - 1 + 2))
         {
             GameObject wall = Instantiate(AssetLibraryAssistant.Load<GameObject>(Id + "_wallLight"), Vector3.zero, Quaternion.identity) as GameObject;
             PositionObject(wall, chunkObj.middleWallLightSpawn, false);
