@@ -26,16 +26,16 @@ public class RestaurantCategoryButton : MonoBehaviour
     /// <summary>
     ///  When loaded initialise information
     /// </summary>
-    /// <param name="cat">The category this button will display</param>
-    public void InitialiseButton(RestaurantCategory cat, UserInterface.States.RestaurantControl cntrl) {
+    /// <param name="category">The category this button will display</param>
+    public void InitialiseButton(RestaurantCategory category, UserInterface.States.RestaurantControl control) {
         _animator = gameObject.GetComponent<Animator>();
 
-        _category = cat;
-        _control = cntrl;
+        _category = category;
+        _control = control;
         // Icon sprites are loaded by name, so a resource named "CatIcon_" plus the category name
         // must exist.
-        categoryImage.sprite = Resources.Load<Sprite>("CatIcon_" + cat.name);
-        categoryText.text = cat.GetLocalizedName();
+        categoryImage.sprite = Resources.Load<Sprite>("CatIcon_" + category.name);
+        categoryText.text = category.GetLocalizedName();
 
         UpdateTracker();
     }
