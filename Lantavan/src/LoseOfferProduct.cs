@@ -222,9 +222,9 @@ public partial class LoseOfferProduct : GroupedProduct
 
 		for( int i = 0; i < products.Count; i++ )
 		{
-			GameObject obj = Resources.Load<GameObject>(products[i].Id);
-			if( obj != null )
-				list.Add(obj);
+			GameObject icon = Resources.Load<GameObject>(products[i].Id);
+			if( icon != null )
+				list.Add(icon);
 		}
 		return list;
 	}

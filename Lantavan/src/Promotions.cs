@@ -99,14 +99,14 @@ public static class DailyDeals
         float saleAmount = 0;
         for (int i = 0; i < outline.discountPairs.Count; ++i)
         {
-            var data = outline.discountPairs[i];
-            run += data.y;
+            var pair = outline.discountPairs[i];
+            run += pair.y;
             // This skips any discount that rounds to no change. For a target of 4, 10% gives
             // round(3.6) = 4, so that pair is skipped.
             if (run > random &&
-                Mathf.RoundToInt((1 - data.x) * target) != target)
+                Mathf.RoundToInt((1 - pair.x) * target) != target)
             {
-                saleAmount = data.x;
+                saleAmount = pair.x;
                 break;
             }        
         }

@@ -38,17 +38,17 @@ public class RadialSlider : MonoBehaviour, IPointerEnterHandler, IPointerExitHan
 	}
 
 	IEnumerator TrackPointer() {
-		GraphicRaycaster ray = GetComponentInParent<GraphicRaycaster>();
+		GraphicRaycaster raycaster = GetComponentInParent<GraphicRaycaster>();
 		StandaloneInputModule input = FindObjectOfType<StandaloneInputModule>();
 
-		if(ray != null && input != null) {
+		if(raycaster != null && input != null) {
 
 			while(Application.isPlaying) {
 
 				Vector2 pos;
 
 			if(isPointerDown) {
-					RectTransformUtility.ScreenPointToLocalPointInRectangle(transform as RectTransform, Input.mousePosition, ray.eventCamera, out pos);
+					RectTransformUtility.ScreenPointToLocalPointInRectangle(transform as RectTransform, Input.mousePosition, raycaster.eventCamera, out pos);
 					// Pointer angle in degrees, 0 to 360, measured clockwise because y is negated.
 					// With the defaults, 165 degrees gives (165-30)/270 = 0.5.
 					float angleRaw = (((Mathf.Atan2(-pos.y, pos.x) * 180) / 3.1415927f) + 180) / 360f;
