@@ -202,7 +202,7 @@ public static class MatchScore
             (type == Powerup.CrossBomb) ? CHIP3_SCORE :
             (type == Powerup.StrikeBomb) ? CHIP3_SCORE :
             (type == Powerup.ColorBomb || type == Powerup.WildBomb) ? POT_SCORE :
-            (type == Powerup.CoconutBomb) ? POT_SCORE : 200;
+            (type == Powerup.CoconutBomb) ? MATCHBOX_SCORE : 200;
 
         // Extra items scored
         score += GetExtraScore(chip);
@@ -214,6 +214,6 @@ public static class MatchScore
     public static void ScoreMix(Chip chip, int score = -1)
     {
         // A score of zero or less, including the default -1, falls back to 12000.
-        ProcessScore((score > 0) ? score : DROPPABLE_SCORE, chip.transform.position, chip.id);
+        ProcessScore((score > 0) ? score : GENERAL_MIX_SCORE, chip.transform.position, chip.id);
     }
 }
