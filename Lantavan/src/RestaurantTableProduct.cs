@@ -16,7 +16,7 @@ public class RestaurantTableProduct : RestaurantProduct
 
   public override GameObject Spawn(RestaurantChunk chunkObj, int chunk, RestaurantBuilding.RestaurantData restState, RestaurantProduct product = null)
   {
-    RestaurantThemeProduct trp = product as RestaurantThemeProduct;
+    RestaurantThemeProduct theme = product as RestaurantThemeProduct;
     if (chunk == 0)
     {
       return null;
@@ -34,7 +34,7 @@ public class RestaurantTableProduct : RestaurantProduct
       RestaurantComponentExtras rTableComp = tableObj.GetComponent<RestaurantComponentExtras>();
       if (rTableComp != null)
       {
-        GameObject tableSetting = Instantiate(LANTAVAN.AssetLibrary.AssetLibraryAssistant.Load<GameObject>(trp.Id + "_setting"), Vector3.zero, Quaternion.identity) as GameObject;
+        GameObject tableSetting = Instantiate(LANTAVAN.AssetLibrary.AssetLibraryAssistant.Load<GameObject>(theme.Id + "_setting"), Vector3.zero, Quaternion.identity) as GameObject;
         tableSetting.SetActive(false);
         PositionObject(tableSetting, rTableComp.tableFeature, false);
 

@@ -94,8 +94,8 @@ public class RestaurantThemeProduct : RestaurantProduct
     GameObject alcoveWall = Instantiate(AssetLibraryAssistant.Load<GameObject>(Id + alcoveStrings[0]), Vector3.zero, Quaternion.identity) as GameObject;
     PositionObject(alcoveWall, sh.alcoveBackWall, false);
 
-    GameObject celingAlcove = Instantiate(AssetLibraryAssistant.Load<GameObject>(Id + alcoveStrings[3]), Vector3.zero, Quaternion.identity) as GameObject;
-    PositionObject(celingAlcove, sh.roofTransform, false);
+    GameObject ceilingAlcove = Instantiate(AssetLibraryAssistant.Load<GameObject>(Id + alcoveStrings[3]), Vector3.zero, Quaternion.identity) as GameObject;
+    PositionObject(ceilingAlcove, sh.roofTransform, false);
 
     // Chunk 0 takes the right alcove wall and chunk 1 the left one, so an alcove is expected to
     // span those two chunks.

@@ -24,7 +24,7 @@ public class RestaurantWindowProduct : RestaurantProduct
 
   public override GameObject Spawn(RestaurantChunk chunkObj, int chunk, RestaurantBuilding.RestaurantData restState, RestaurantProduct product = null)
   {
-    GameObject lightObj = null;
+    GameObject windowObj = null;
 
     // Chunk 0 resets the cycle, so each build is expected to start at chunk 0 and go up in order.
     if (chunk == 0)
@@ -33,12 +33,12 @@ public class RestaurantWindowProduct : RestaurantProduct
       return null;
     }
 
-    // product must be the theme; a null or non-theme argument throws on trp.Id.
-    RestaurantThemeProduct trp = product as RestaurantThemeProduct;
+    // product must be the theme; a null or non-theme argument throws on theme.Id.
+    RestaurantThemeProduct theme = product as RestaurantThemeProduct;
 
     int offset = 0;
     // Same rule as the theme shell: ".t3" themes leave the last two chunks without windows.
-    if (trp.Id.Contains(".t3"))
+    if (theme.Id.Contains(".t3"))
     {
       offset = 2;
     }
@@ -47,15 +47,15 @@ public class RestaurantWindowProduct : RestaurantProduct
     {
       if (windowIds != null)
       {
-        lightObj = Instantiate(AssetLibraryAssistant.Load<GameObject>(windowIds[_windowIndex]), Vector3.zero, Quaternion.identity) as GameObject;
+        windowObj = Instantiate(AssetLibraryAssistant.Load<GameObject>(windowIds[_windowIndex]), Vector3.zero, Quaternion.identity) as GameObject;
         SetWindowIndex();
       }
       else
       {
-        lightObj = Instantiate(AssetLibraryAssistant.Load<GameObject>(Id + "_window"), Vector3.zero, Quaternion.identity) as GameObject;
+        windowObj = Instantiate(AssetLibraryAssistant.Load<GameObject>(Id + "_window"), Vector3.zero, Quaternion.identity) as GameObject;
       }
     }
-    return lightObj;
+    return windowObj;
   }
 
   public override string GetJsonCategoryData()
