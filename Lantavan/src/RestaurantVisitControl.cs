@@ -54,12 +54,12 @@ public class LeaderboardPanel : MonoBehaviour
         friendInfo.image = userProfileImage.sprite;
 
         // Total stars is the sum of per-level stars, e.g. [3, 2, 1] gives 6.
-        int i = 0;
+        int totalStars = 0;
         for (int j = 0; j < player.Data.Stars.Count; j++)
         {
-            i += player.Data.Stars[j];
+            totalStars += player.Data.Stars[j];
         }
-        friendInfo.stars = i;
+        friendInfo.stars = totalStars;
     }
 
     public void GoToRestaurant()
@@ -73,9 +73,9 @@ public class LeaderboardPanel : MonoBehaviour
 
 
         LANTAVAN.Utilities.Reachability.IsReachable(true);
-        var unit = LANTAVAN.Server.RestaurantStateAssistant.ConstructData(_restaurant.Configuration, _restaurant.Size, _restaurant.Value);
+        var restaurantData = LANTAVAN.Server.RestaurantStateAssistant.ConstructData(_restaurant.Configuration, _restaurant.Size, _restaurant.Value);
 
-        UserInterface.System.StateMachine.LoadNewState(new UserInterface.States.RestaurantState(unit, friendInfo));
+        UserInterface.System.StateMachine.LoadNewState(new UserInterface.States.RestaurantState(restaurantData, friendInfo));
         
         if(SocialModule.SocialMediator.LoggedInToFb())
             AnalyticsMediator.FireEvent("Restaurant:VisitFriends:" + "Facebook");
@@ -118,7 +118,7 @@ public class RestaurantVisitControl : MonoBehaviour
         if (state == null)
             return;
 
-        var unit = state.Restaurant;
+        var restaurantData = state.Restaurant;
         var info = state.VisitInfo;
 
         ownerNameText.text = info.name;
@@ -146,9 +146,9 @@ public class RestaurantVisitControl : MonoBehaviour
         }
 
         avatarImage.sprite = info.image;
-        restaurantValueText.text = unit.worth.ToString();
+        restaurantValueText.text = restaurantData.worth.ToString();
 
-        restaurantLevelText.text = PatronQueue.GetLevel(unit.worth).ToString();
+        restaurantLevelText.text = PatronQueue.GetLevel(restaurantData.worth).ToString();
         celebVisitsText.text = info.celebVisits.ToString();
 
         starsEarnedText.text = info.stars.ToString();
