@@ -16,7 +16,7 @@ public class RewardObject : RewardItem {
 
 		GameObject prefab = AssetLibraryAssistant.Load<GameObject>(prefabToSpawn);
 
-		_spawn = Instantiate(prefab) as GameObject;
+		_spawn = Instantiate(prefab);
 		_spawn.transform.SetParent(transform);
 		_spawn.transform.localPosition = Vector3.zero;
 		_spawn.transform.localEulerAngles = Vector3.zero;

@@ -58,7 +58,7 @@ public static class TutorialDarkener
         // again.
         Remove();
 
-        _current = (GameObject)Object.Instantiate(resource);
+        _current = Object.Instantiate(resource);
 
         if (GameControl.Instance != null) { GameControl.Instance.SettingsHide(true); }
     }
