@@ -96,19 +96,19 @@ public class ScoreBubble : PoolableMonoBehaviour
     /// Creates score text near a position.
     /// </summary>
     /// <param name="score">What score to convert into text.</param>
-    /// <param name="trans">Where to pop this item.</param>
+    /// <param name="position">Where to pop this item.</param>
     /// <param name="id">What color is being worked on.</param>
-    public static void Bubbling(int score, Vector3 trans, int id)
+    public static void Bubbling(int score, Vector3 position, int id)
     {
         // The score is already added by the caller, so a dropped bubble loses only the display.
         // For example, a bubble 0.3 away hides the new one.
-        if (IsPositionOccupied(trans)) { return; }
+        if (IsPositionOccupied(position)) { return; }
 
-        var go = MatchPools.Instance.GetScoreBubble();
-        if (go == null) { return; }
+        var bubble = MatchPools.Instance.GetScoreBubble();
+        if (bubble == null) { return; }
 
-        go.transform.position = trans;
-        go.SetInfo(score, id);
+        bubble.transform.position = position;
+        bubble.SetInfo(score, id);
     }
 
     private static bool IsPositionOccupied(Vector3 pos)
