@@ -284,9 +284,9 @@ public class WinControl : AnimatedPopupControl
 
 		UserInterface.Overlays.CurrencyBar.Instance.Show();
 
-		var spawner = _socialSpawner.SpawnPanel();
-		if (spawner != null)
-			spawner.Setup(level);
+		var socialPanel = _socialSpawner.SpawnPanel();
+		if (socialPanel != null)
+			socialPanel.Setup(level);
 
 		/// Check whether interactions should be locked.
 		if(_lockButtonsForTute)
@@ -339,7 +339,7 @@ public class WinControl : AnimatedPopupControl
 		// up until the ad reports a result.
 		_adOfferPanel.SetActive(false);
 		_socialSpawner.Reposition();
-		_forceAccelerate = true;;
+		_forceAccelerate = true;
 		AsyncOverlay.Show();
 		AnalyticsMediator.FireEvent("Ads:Clicked");
 
@@ -403,7 +403,7 @@ public class WinControl : AnimatedPopupControl
 			Close();
 		}
 		else {
-			_forceAccelerate = true;;
+			_forceAccelerate = true;
 			_forceClose = true;
 			_onClose = onClose;
 		}
@@ -467,13 +467,13 @@ public class WinControl : AnimatedPopupControl
 	/// <summary>
 	/// Animates the setting of a score element.
 	/// </summary>
-	/// <param name="value">The text component to change.</param>
+	/// <param name="valueText">The text component to change.</param>
 	/// <param name="groupAnim">The animator for the group.</param>
 	/// <param name="toValue">The value to accumulate to.</param>
 	/// <param name="duration">The duration of the animation.</param>
 	/// <param name="formatString">The format string for the text.</param>
 	/// <param name="coinSound">True if this accumulation should be accompanied by the sound of flowing coins, false otherwise.</param>
-	private IEnumerator SetValue(Text value, Animator groupAnim, int toValue, float duration, string formatString = "{0}", bool coinSound = true)
+	private IEnumerator SetValue(Text valueText, Animator groupAnim, int toValue, float duration, string formatString = "{0}", bool coinSound = true)
 	{
 		groupAnim.SetTrigger("Pulse");
 		// When accelerated, the loop below runs once and jumps straight to the final value in the
@@ -490,7 +490,7 @@ public class WinControl : AnimatedPopupControl
 			// frame rate; Lerp clamps t above 1 to toValue.
 			t = (Time.time - startTime) / duration;
 			int amount = (int)Mathf.Lerp(0, toValue, t);
-			value.text = string.Format(formatString, amount);
+			valueText.text = string.Format(formatString, amount);
 			// At most one coin sound per 0.06 seconds, each 0.005 higher in pitch. Example: a 0.5
 			// second count plays about 8 sounds and raises the pitch by about 0.04.
 			if(coinSound && Time.time > lastCoin + coinDuration)
@@ -508,7 +508,7 @@ public class WinControl : AnimatedPopupControl
 			}
 		}
 		// Sets the exact value, since the truncating cast can leave the last frame short of it.
-		value.text = string.Format(formatString, toValue);
+		valueText.text = string.Format(formatString, toValue);
 	}
 
 	private IEnumerator CelebrityReward()

@@ -46,13 +46,13 @@ public class WinStripPopup : Popup
     /// </summary>
     public float GetWaitTime()
     {
-        WinStripControl win = GetControl<WinStripControl>();
+        WinStripControl strip = GetControl<WinStripControl>();
         // Without a strip control, the fallback 3.4 seconds is the default animation time plus the
         // buffer (2.2 + 1.2).
-        if (win == null) { return 3.4f; }
+        if (strip == null) { return _DEFAULT_WAIT_TIME + _BUFFER_WAIT_TIME; }
 
         // The buffer keeps the popup alive past the strip animation, so a control reporting 2.2
         // seconds gives 3.4.
-        return (win.GetWaitTime() + _BUFFER_WAIT_TIME);
+        return (strip.GetWaitTime() + _BUFFER_WAIT_TIME);
     }
 }
