@@ -69,15 +69,15 @@ public abstract class StartLevelBooster : MonoBehaviour {
 		switch(_type)
 		{
 		case(BoosterUiType.Firework):
-			return 8;
+			return TutorialData.UN_FIREWORK;
 		case(BoosterUiType.Matchbox):
-			return 10;
+			return TutorialData.UN_MATCHBOX;
 		case(BoosterUiType.Pot):
-			return 9;
+			return TutorialData.UN_POT;
 		case(BoosterUiType.Multi):
-			return 13;
+			return TutorialData.UN_MULTI;
 		}
-		return 8;
+		return TutorialData.UN_FIREWORK;
 	}
 
 	private ButtonState GetButtonState()
@@ -144,10 +144,10 @@ public abstract class StartLevelBooster : MonoBehaviour {
 
 	public void OpenProducts()
 	{
-		Sprite icon = Resources.Load<Sprite>(IconResource);
+		Sprite iconSprite = Resources.Load<Sprite>(IconResource);
 
 
-		BoosterPurchasePopup popup = new BoosterPurchasePopup(icon, BoosterNameTag, BoosterDescriptionTag, Products, OnPurchased);
+		BoosterPurchasePopup popup = new BoosterPurchasePopup(iconSprite, BoosterNameTag, BoosterDescriptionTag, Products, OnPurchased);
 		UserInterface.System.PopupMachine.Spawn(popup);
 	}
 
