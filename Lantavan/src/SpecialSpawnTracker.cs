@@ -41,35 +41,35 @@ public static class SpecialSpawnTracker
     public static bool CanSpawnSpecial(SpecialType type)
     {
         int i = (int)type;
-        SpecialSpawn s = GetSpawn(type);
-        if (s == null)
+        SpecialSpawn spawn = GetSpawn(type);
+        if (spawn == null)
         {
             return false;
         }
 
-        switch (s.type)
+        switch (spawn.type)
         {
             case SpawnType.Random:
-                return Random.value < s.percentage;
+                return Random.value < spawn.percentage;
             case SpawnType.Periodic:
                 {
                     if (MatchMediator.CurrentProfile.limitation == LimitationType.Moves)
                     {
                         int moves = SessionAssistant.main.MovesRemaining;
-                        return _lastSpawn[i] < 0 || (_lastSpawn[i] - moves) >= s.interval;
+                        return _lastSpawn[i] < 0 || (_lastSpawn[i] - moves) >= spawn.interval;
                     }
                     else
                     {
                         float time = SessionAssistant.main.timeLeft;
-                        return _lastSpawn[i] < 0 || (_lastSpawn[i] - time) >= s.interval;
+                        return _lastSpawn[i] < 0 || (_lastSpawn[i] - time) >= spawn.interval;
                     }
                 }
             case SpawnType.Field:
-                return _remaining[i] < s.fieldAmount;
+                return _remaining[i] < spawn.fieldAmount;
             // Fills the field up to fieldAmount first, and only then falls back to the periodic
             // interval rule.
             case SpawnType.PeriodicField:
-                if (_remaining[i] < s.fieldAmount)
+                if (_remaining[i] < spawn.fieldAmount)
                 {
                     return true;
                 }
@@ -77,12 +77,12 @@ public static class SpecialSpawnTracker
                 if (MatchMediator.CurrentProfile.limitation == LimitationType.Moves)
                 {
                     int moves = SessionAssistant.main.MovesRemaining;
-                    return _lastSpawn[i] < 0 || (_lastSpawn[i] - moves) >= s.interval;
+                    return _lastSpawn[i] < 0 || (_lastSpawn[i] - moves) >= spawn.interval;
                 }
                 else
                 {
                     float time = SessionAssistant.main.timeLeft;
-                    return _lastSpawn[i] < 0 || (_lastSpawn[i] - time) >= s.interval;
+                    return _lastSpawn[i] < 0 || (_lastSpawn[i] - time) >= spawn.interval;
                 }
         }
 
