@@ -167,7 +167,7 @@ public class TipControl : AnimatedPopupControl {
 			return;
 		}
 
-		if(TutorialSkipButton.ShowingTipPopup()) {
+		if(TutorialSkipButton.IsConfirming()) {
 			TutorialSkipButton.SkipSet();
 			return;
 		}

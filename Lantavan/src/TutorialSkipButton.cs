@@ -41,7 +41,7 @@ public class TutorialSkipButton : MonoBehaviour
     /// <summary>
     /// True while the skip confirmation shows.
     /// </summary>
-    public static bool ShowingTipPopup()
+    public static bool IsConfirming()
     {
         return _instance != null && _instance._confirming;
     }
