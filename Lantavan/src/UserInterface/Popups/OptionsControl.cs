@@ -182,15 +182,15 @@ namespace UserInterface.Popups {
 			else {
 				// The game service must initialise and then log in before achievements can be
 				// shown. A failed init gives no feedback.
-				SocialMediator.GameService.Init(gsResult => {
-					if(gsResult.Succeeded) {
-						SocialModule.SocialMediator.GameService.Login(gslresult => {
-							if(gslresult.Succeeded) {
+				SocialMediator.GameService.Init(initResult => {
+					if(initResult.Succeeded) {
+						SocialModule.SocialMediator.GameService.Login(loginResult => {
+							if(loginResult.Succeeded) {
 								SocialModule.SocialMediator.GameService.ShowAchievements();
 								AnalyticsMediator.FireSocialLogin("GameService", "Options");
 							}
 							else {
-								AnalyticsMediator.FireEvent("GameService:Login Failed-" + gslresult.error);
+								AnalyticsMediator.FireEvent("GameService:Login Failed-" + loginResult.error);
 							}
 						});
 					}
@@ -253,8 +253,7 @@ namespace UserInterface.Popups {
 
 		private void InitVoiceButton() {
 			// A stored value of 0, including when the key is absent, means voice is on.
-			bool isAvailable = PlayerPrefs.GetInt("voiceToggleOption") == 0;
-			voiceTogglePane.SetVisibleInstant(isAvailable);
+			voiceTogglePane.SetVisibleInstant(PlayerPrefs.GetInt("voiceToggleOption") == 0);
 		}
 
 		public void ToggleHighFps() {
