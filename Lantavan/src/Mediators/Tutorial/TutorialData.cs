@@ -391,8 +391,7 @@ namespace Mediators.Tutorial
 						// The coin display is pulled above the tip while it is open, and the close
 						// callback restores its sorting. If the callback never runs, the coins
 						// stay drawn on top.
-						var bar = UserInterface.Overlays.CurrencyBar.Instance;
-						bar.OverrideSorting(UserInterface.Overlays.CurrencyBar.DisplayType.Coins, true);
+						UserInterface.Overlays.CurrencyBar.Instance.OverrideSorting(UserInterface.Overlays.CurrencyBar.DisplayType.Coins, true);
 
                         ShowTip(16, CloseTrigger.HandleSelf, delegate
                         {	                        
@@ -1220,8 +1219,7 @@ namespace Mediators.Tutorial
                     },
                     action = delegate
                     {
-                        var mexicoPopup = new MajorUpdatePopup("UI_MexicoUpdate");
-                        PopupMachine.Spawn(mexicoPopup);
+                        PopupMachine.Spawn(new MajorUpdatePopup("UI_MexicoUpdate"));
                     }
                 }
             }, -1),

@@ -80,9 +80,7 @@ namespace UserInterface.States
 
         private void StartGame()
         {
-            var state = GetState<GameState>();
-            var levelIndex = state.LevelIndex;
-            MatchMediator.LoadLevel(levelIndex);
+            MatchMediator.LoadLevel(GetState<GameState>().LevelIndex);
         }
             
 
