@@ -18,8 +18,6 @@ namespace Mediators.Tutorial
     {
         /// <summary>
         /// Indexes into the non-linear progress checked by GameStateAssistant.IsNonLinTuteComplete.
-        /// Some entries below also reuse them as plain tip or level numbers, so changing a value
-        /// changes those uses too.
         /// </summary>
         public const int UN_SPATULA = 7;
         public const int UN_FIREWORK = 8;
@@ -244,9 +242,7 @@ namespace Mediators.Tutorial
                     },
                     action = delegate
                     {
-                        // UN_MATCHBOX is used here as tip index 10, not as a booster. Changing the
-                        // constant moves this tip as well.
-                        ShowTip(UN_MATCHBOX, CloseTrigger.NextTap, true, false);
+                        ShowTip(10, CloseTrigger.NextTap, true, false);
                     }
                 }
             }, 2, null, ScreenPos.BottomCenter),
@@ -264,10 +260,9 @@ namespace Mediators.Tutorial
                     },
                     action = delegate
                     {
-	                    // Passing UN_AIRDROP as a tip index shows tip 12. StateChange closes the
-	                    // tip when the player leaves Landing, such as by tapping the jiggling
-	                    // restaurant.
-	                    ShowTip(UN_AIRDROP, CloseTrigger.StateChange);
+	                    // StateChange closes the tip when the player leaves Landing, such as by
+	                    // tapping the jiggling restaurant.
+	                    ShowTip(12, CloseTrigger.StateChange);
 	                    // The restaurant jiggle only runs when the current state really is
 	                    // LandingState, so the cast is checked for null.
 	                    var state = UserInterface.System.StateMachine.State as UserInterface.States.LandingState;
@@ -287,10 +282,10 @@ namespace Mediators.Tutorial
                     action = delegate
                     {
                         
-                        // Tip 13 comes from UN_MULTI. Pulsing starts now and is stopped in the
+                        // Pulsing starts now and is stopped in the
                         // close callback, so every path through this tip turns the pulse off
                         // again.
-                        ShowTip(UN_MULTI, CloseTrigger.NextTap, delegate
+                        ShowTip(13, CloseTrigger.NextTap, delegate
                         {
                             // The next restaurant step is requested before the pulse is stopped.
                             // The state is looked up again because it may have changed while the
@@ -319,9 +314,8 @@ namespace Mediators.Tutorial
                     },
                     action = delegate
                     {
-                        // Tip 14 comes from UN_BLOWTORCH. HandleSelf leaves closing to the tip
-                        // itself.
-                        ShowTip(UN_BLOWTORCH, CloseTrigger.HandleSelf, delegate
+                        // HandleSelf leaves closing to the tip itself.
+                        ShowTip(14, CloseTrigger.HandleSelf, delegate
                         {                            
                             CheckForStep(GamePosition.Restaurant);
                         });
@@ -689,7 +683,7 @@ namespace Mediators.Tutorial
                         ShowTip(30, CloseTrigger.NextTap, null, true);
                     }
                 }
-            }, UN_MATCHBOX),
+            }, 10),
             new TutorialSet("pot", new List<TutorialStep>
             {
                 new TutorialStep
@@ -697,14 +691,14 @@ namespace Mediators.Tutorial
                     GamePosition = GamePosition.PostGame,
                     IsReady = delegate
                     {
-                        return InLevel(UN_SWAP);
+                        return InLevel(11);
                     },
                     action = delegate
                     {
                         // Don't do anything on post here, the unlock tut handles it
                     }
                 }
-            }, UN_SWAP),
+            }, 11),
             new TutorialSet("matchbox", new List<TutorialStep>
             {
                 new TutorialStep
@@ -712,15 +706,14 @@ namespace Mediators.Tutorial
                     GamePosition = GamePosition.PostGame,
                     IsReady = delegate
                     {
-                        // UN_MULTI is used as level 13 here.
-                        return InLevel(UN_MULTI);
+                        return InLevel(13);
                     },
                     action = delegate
                     {
                         // Don't do anything on post here, the unlock tut handles it
                     }
                 }
-            }, UN_MULTI),
+            }, 13),
             new TutorialSet("notification", new List<TutorialStep>
             {
                 new TutorialStep
@@ -729,8 +722,7 @@ namespace Mediators.Tutorial
                     IsReady = delegate
                     {
                         // Exact equality: the prompt only appears if Landing is reached when
-                        // exactly 15 levels are complete. UN_BLOWTORCH supplies level 14 for the
-                        // set.
+                        // exactly 15 levels are complete.
                         return CompletedLevels() == 15;
                     },
                     action = delegate
@@ -738,7 +730,7 @@ namespace Mediators.Tutorial
                         PopupMachine.Spawn(new NotificationsPopup());
                     }
                 }
-            }, UN_BLOWTORCH),
+            }, 14),
             new TutorialSet("swap", new List<TutorialStep>
             {
                 new TutorialStep
