@@ -9,7 +9,7 @@ namespace LANTAVAN.AssetLibrary
     /// </summary>
     public class AssetDeprecation
     {
-        private const string _FILE_TYPE_PREFIX = ".unity3d";
+        private const string _BUNDLE_FILE_TYPE = ".unity3d";
 
         private static readonly string[] _deprecatedBundles = new string[]
         {
@@ -23,7 +23,7 @@ namespace LANTAVAN.AssetLibrary
             {
                 // Only retired bundles whose file is still on disk are cleared. If none are
                 // present, neither catalogue is touched.
-                if (FileIO.FileExists(_deprecatedBundles[i] + _FILE_TYPE_PREFIX))
+                if (FileIO.FileExists(_deprecatedBundles[i] + _BUNDLE_FILE_TYPE))
                 {
                     deprecatedBundles.Add(_deprecatedBundles[i]);
                 }
@@ -39,7 +39,7 @@ namespace LANTAVAN.AssetLibrary
         {
             HashSet<string> deprecatedBundles = new HashSet<string>(bundleNames);
 
-            Dictionary<string, string> resourcesCatalogue = new Dictionary<string, string>();
+            Dictionary<string, string> assetCatalogue = new Dictionary<string, string>();
 
             HashSet<string> bundleCatalogue = AssetLibraryAssistant.BundleCatalogue;
             // This builds a new dictionary instead of removing entries from the one being
@@ -48,7 +48,7 @@ namespace LANTAVAN.AssetLibrary
             {
                 if (!deprecatedBundles.Contains(pair.Value))
                 {
-                    resourcesCatalogue.Add(pair.Key, pair.Value);
+                    assetCatalogue.Add(pair.Key, pair.Value);
                 }
             }
 
@@ -58,10 +58,10 @@ namespace LANTAVAN.AssetLibrary
                 {
                     bundleCatalogue.Remove(bundleNames[i]);
                 }
-                FileIO.DeleteFile(bundleNames[i] + _FILE_TYPE_PREFIX);
+                FileIO.DeleteFile(bundleNames[i] + _BUNDLE_FILE_TYPE);
             }
 
-            AssetLibraryAssistant.AssetCatalogue = resourcesCatalogue;
+            AssetLibraryAssistant.AssetCatalogue = assetCatalogue;
             AssetLibraryAssistant.BundleCatalogue = bundleCatalogue;
         }
     } // Class::AssetDeprecation

@@ -355,7 +355,7 @@ namespace LANTAVAN.AssetLibrary
 					// The result is progress/T plus completed/T. With T=4, completed=1 and
 					// progress 0.5, that gives 0.125 + 0.25 = 0.375. With completed=0 the float
 					// division gives infinity, so the second term is 0.
-					overallProgress = ((www.progress)/TotalSegments) + ((1f)/ ((float) TotalSegments/ (float)completedSegments));
+					overallProgress = ((www.progress)/TotalSegments) + ((1f)/ ((float) TotalSegments/ completedSegments));
 					segmentProgress = www.progress;
 					yield return null;
 				}
@@ -513,8 +513,7 @@ namespace LANTAVAN.AssetLibrary
 				return string.Empty;
 			}
 			
-			string url = string.Format("{0}/{1}/{2}.unity3d", ConfigAssistant.FileServerPrefix, Platform.GetCurrent(false), serverAsset.Name);
-			return url;
+			return string.Format("{0}/{1}/{2}.unity3d", ConfigAssistant.FileServerPrefix, Platform.GetCurrent(false), serverAsset.Name);
 		}
 		
 		private T RetrieveFile<T>(string fileName, T fallBackFile)
