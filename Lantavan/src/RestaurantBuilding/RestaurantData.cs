@@ -160,8 +160,7 @@ namespace RestaurantBuilding
         /// </summary>
         private RestaurantProduct GetDefaultproduct(string id)
         {
-            RestaurantProduct themeProduct = ProductList.GetProduct<RestaurantProduct>(id);
-            return themeProduct;
+            return ProductList.GetProduct<RestaurantProduct>(id);
         } 
     }
 }

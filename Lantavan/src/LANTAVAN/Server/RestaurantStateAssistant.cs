@@ -78,8 +78,7 @@ namespace LANTAVAN.Server
                 configuration.Add(product);
             }
             //*returns* the restaurantdata, doesn't *save*
-            RestaurantData constructedRestaurant = new RestaurantData(configuration, size, value); ;
-            return constructedRestaurant;
+            return new RestaurantData(configuration, size, value);
         }
 
         //Get the size.
