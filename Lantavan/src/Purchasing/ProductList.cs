@@ -282,13 +282,13 @@ namespace Purchasing
 
         static void CreateCategories()
         {
-            var lists = new List<RestaurantCategory>();
+            var categories = new List<RestaurantCategory>();
             var catNames = new List<string>() { "Theme", "MaitreD", "Floor", "Window", "Light", "Table", "Props", "Feature" };
             for (int i = 0; i < catNames.Count; i++)
             {
-                lists.Add(new RestaurantCategory(catNames[i], _sorter.GetProductsList<RestaurantProduct>(catNames[i], SortMode.None)));
+                categories.Add(new RestaurantCategory(catNames[i], _sorter.GetProductsList<RestaurantProduct>(catNames[i], SortMode.None)));
             }
-            RestaurantCatergories = lists;
+            RestaurantCatergories = categories;
         }
 
         public static Product GetProduct(string id)

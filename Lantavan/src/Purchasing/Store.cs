@@ -44,8 +44,8 @@ namespace Purchasing {
 	  /// FirePurchaseComplete themselves.
 	  /// </summary>
 	  public static void Purchase(Product product, Currency currency, Action<PurchaseResult, Receipt> callback, bool applyProduct) {
-			Transaction t = Contract.GetTransaction(currency, product);
-			t.Purchase((result, receipt) => {
+			Transaction transaction = Contract.GetTransaction(currency, product);
+			transaction.Purchase((result, receipt) => {
 				if (result == PurchaseResult.Success && applyProduct)
 					product.Apply();
 				if (callback != null)
