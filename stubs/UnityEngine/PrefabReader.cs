@@ -1,4 +1,4 @@
-// The stand-in's reader of the text prefab format of DESIGN.md section 4 (the engine's prefab importer).
+// The stand-in's reader of the text prefab format (the engine's prefab importer).
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -9,7 +9,7 @@ namespace UnityEngine
     /// <summary>
     /// Serialized fields are public or [SerializeField], non-static, not readonly and not [NonSerialized].
     /// A prefab's serialized fields that the prefab left null get blank placeholders, as the editor's wiring
-    /// would have given them (DESIGN.md section 4).
+    /// would have given them.
     /// </summary>
     internal static class SerializedFields
     {
