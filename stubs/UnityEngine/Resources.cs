@@ -71,7 +71,7 @@ namespace UnityEngine
             }
             if (type == typeof(Object))
             {
-                return (Object)LoadPrefab(path) ?? LoadImage(path, typeof(Texture2D)) ?? LoadText(path);
+                return LoadPrefab(path) ?? LoadImage(path, typeof(Texture2D)) ?? LoadText(path);
             }
             return null;
         }
