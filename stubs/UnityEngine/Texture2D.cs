@@ -70,7 +70,7 @@ namespace UnityEngine
         {
             int channels = _alpha ? 4 : 3;
             MemoryStream raw = new MemoryStream();
-            using (ZLibStream z = new ZLibStream(raw, CompressionLevel.Optimal, true))
+            using (ZLibStream zlib = new ZLibStream(raw, CompressionLevel.Optimal, true))
             {
                 byte[] row = new byte[1 + width * channels];
                 for (int y = height - 1; y >= 0; y--)
@@ -79,7 +79,7 @@ namespace UnityEngine
                     {
                         Buffer.BlockCopy(_pixels, (y * width + x) * 4, row, 1 + x * channels, channels);
                     }
-                    z.Write(row, 0, row.Length);
+                    zlib.Write(row, 0, row.Length);
                 }
             }
 
@@ -96,20 +96,20 @@ namespace UnityEngine
             return png.ToArray();
         }
 
-        private static void WriteChunk(Stream s, string type, byte[] data)
+        private static void WriteChunk(Stream stream, string type, byte[] data)
         {
             byte[] head = new byte[8];
             PutInt(head, 0, data.Length);
             for (int i = 0; i < 4; i++) { head[4 + i] = (byte)type[i]; }
-            s.Write(head, 0, 8);
-            s.Write(data, 0, data.Length);
+            stream.Write(head, 0, 8);
+            stream.Write(data, 0, data.Length);
 
             uint crc = 0xFFFFFFFF;
             crc = Crc(crc, head, 4, 4);
             crc = Crc(crc, data, 0, data.Length);
             byte[] tail = new byte[4];
             PutInt(tail, 0, (int)~crc);
-            s.Write(tail, 0, 4);
+            stream.Write(tail, 0, 4);
         }
 
         private static uint Crc(uint crc, byte[] data, int offset, int count)
@@ -125,12 +125,12 @@ namespace UnityEngine
             return crc;
         }
 
-        private static void PutInt(byte[] b, int at, int v)
+        private static void PutInt(byte[] buffer, int at, int value)
         {
-            b[at] = (byte)(v >> 24);
-            b[at + 1] = (byte)(v >> 16);
-            b[at + 2] = (byte)(v >> 8);
-            b[at + 3] = (byte)v;
+            buffer[at] = (byte)(value >> 24);
+            buffer[at + 1] = (byte)(value >> 16);
+            buffer[at + 2] = (byte)(value >> 8);
+            buffer[at + 3] = (byte)value;
         }
     }
 }
