@@ -167,8 +167,8 @@ public static class Program
                 Tap(argument);
                 break;
             case "drag":
-                string[] n = argument.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
-                Drag(Number(n[0]), Number(n[1]), Number(n[2]), Number(n[3]));
+                string[] coordinates = argument.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+                Drag(Number(coordinates[0]), Number(coordinates[1]), Number(coordinates[2]), Number(coordinates[3]));
                 break;
             case "look":
                 Look();

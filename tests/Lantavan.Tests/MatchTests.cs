@@ -55,8 +55,8 @@ public class MatchTests
 
     private static string Drag(int x1, int y1, int x2, int y2)
     {
-        float s = ControlAssistant.CellSize();
-        return string.Format("drag {0} {1} {2} {3}", (x1 + .5f) * s, (y1 + .5f) * s, (x2 + .5f) * s, (y2 + .5f) * s);
+        float cellSize = ControlAssistant.CellSize();
+        return string.Format("drag {0} {1} {2} {3}", (x1 + .5f) * cellSize, (y1 + .5f) * cellSize, (x2 + .5f) * cellSize, (y2 + .5f) * cellSize);
     }
 
     private static string Board()

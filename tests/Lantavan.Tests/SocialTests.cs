@@ -135,7 +135,7 @@ public class SocialTests : IDisposable
     public void AchievementsDoNothingWhenNotSignedIn()
     {
         string id = SignedIn();
-        PropertyInfo().SetValue(Social.localUser, false);
+        AuthenticatedProperty().SetValue(Social.localUser, false);
         try
         {
             Achievements.UpdateAchievement(id, 50);
@@ -145,7 +145,7 @@ public class SocialTests : IDisposable
         }
         finally
         {
-            PropertyInfo().SetValue(Social.localUser, true);
+            AuthenticatedProperty().SetValue(Social.localUser, true);
         }
     }
 
@@ -243,7 +243,7 @@ public class SocialTests : IDisposable
         return "TE." + Guid.NewGuid().ToString("N");
     }
 
-    private static System.Reflection.PropertyInfo PropertyInfo()
+    private static System.Reflection.PropertyInfo AuthenticatedProperty()
     {
         return Social.localUser.GetType().GetProperty("authenticated");
     }
