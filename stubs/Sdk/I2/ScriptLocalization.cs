@@ -33,7 +33,7 @@ namespace I2.Loc
         }
 
         /// <summary>
-        /// Reads the terms and their first-language texts; empty if the file is missing.
+        /// Reads the terms and their current-language texts (by default the first language's); empty if the file is missing.
         /// </summary>
         private static Dictionary<string, string> Load(string path)
         {
