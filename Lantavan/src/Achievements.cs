@@ -173,7 +173,7 @@ public static class Achievements
         }
     }
 
-    static void UpdateAchivementProgress(string id, double amnt)
+    static void UpdateAchievementProgress(string id, double amnt)
     {
         if (_playerAchievements == null)
             return;

@@ -635,7 +635,7 @@ public static class AnalyticsMediator
 	/// Only premium currency from IAP adds to the purchased total, and this happens before the
 	/// services are notified.
 	/// </summary>
-	public static void FireReceivcedCurrency(string type, int amount, string product, string productType)
+	public static void FireReceivedCurrency(string type, int amount, string product, string productType)
 	{
 		if (LogEvents)
 		{

@@ -392,7 +392,7 @@ public class FeedHandler : MonoBehaviour
     /// <summary>
     /// Adds the celebrity vist tweets to the queue.
     /// </summary>
-	public void AddCelebrityVistTweets(Celebrity celebrity)
+	public void AddCelebrityVisitTweets(Celebrity celebrity)
 	{
 	}
 		

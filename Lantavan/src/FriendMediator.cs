@@ -42,7 +42,7 @@ public static class FriendMediator
     /// <summary>
     /// Friends (or bots) by their score on the level, highest first; a null list on failure.
     /// </summary>
-    public static void RetreieveFriendsOrderedByScore(int level, Action<Result, IEnumerable<SocialPlayer>> callback)
+    public static void RetrieveFriendsOrderedByScore(int level, Action<Result, IEnumerable<SocialPlayer>> callback)
     {
         RetrievePlayers((result, players) =>
         {

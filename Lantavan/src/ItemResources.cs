@@ -63,7 +63,7 @@ public class ItemResources : MonoBehaviour
     /// clamped. With a three-entry mask, index 7 reads mask[2]. The mask and the sprite array each
     /// need at least one entry.
     /// </summary>
-    public Sprite GetDrppableSprite(int index)
+    public Sprite GetDroppableSprite(int index)
     {
         index = Mathf.Clamp(index, 0, MatchMediator.CurrentProfile.droppableMask.Length - 1);
         index = MatchMediator.CurrentProfile.droppableMask[index];

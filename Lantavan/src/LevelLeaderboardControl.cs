@@ -44,7 +44,7 @@ public class LevelLeaderboardControl : AnimatedPopupControl
 
         // SpawnPanels depends on the popup still existing when the fetch returns, which the
         // callback checks first.
-        FriendMediator.RetreieveFriendsOrderedByScore(level, (result, fetchedFriends) =>
+        FriendMediator.RetrieveFriendsOrderedByScore(level, (result, fetchedFriends) =>
         {
             if (this == null || contentParent == null || loadingSpinner == null)
                 return;

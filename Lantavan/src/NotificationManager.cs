@@ -6,7 +6,7 @@ using UTNotifications;
 /// </summary>
 public static class NotificationManager {
 	
-	private static bool _allowNotifcations;
+	private static bool _allowNotifications;
 
 	private static bool _initialised =  false;
 
@@ -23,7 +23,7 @@ public static class NotificationManager {
 			Init();
 		}
 
-		if(_allowNotifcations)
+		if(_allowNotifications)
 		{
 			// Cancelling the same id first leaves only one pending notification per id. The delay
 			// is in seconds. While notifications are disabled the request is silently dropped.
@@ -37,9 +37,9 @@ public static class NotificationManager {
 	}
 
 	/// <summary>
-	/// Cancels the local notifcations.
+	/// Cancels the local notifications.
 	/// </summary>
-    public static void CancelLocalNotifcations()
+    public static void CancelLocalNotifications()
 	{
 		if(!_initialised) 
 		{
@@ -74,17 +74,17 @@ public static class NotificationManager {
         if (!PlayerPrefs.HasKey("notificationsActive"))
         {
             PlayerPrefs.SetInt("notificationsActive", 1);
-            _allowNotifcations = true;
+            _allowNotifications = true;
         }
 		else
         {
 			if(PlayerPrefs.GetInt("notificationsActive") == 0)
 			{
-				_allowNotifcations = false;
+				_allowNotifications = false;
 			}
 			else
 			{
-				_allowNotifcations = true;
+				_allowNotifications = true;
 			}
 		}
     }
@@ -98,14 +98,14 @@ public static class NotificationManager {
 		if(!state)
 		{
 			PlayerPrefs.SetInt("notificationsActive", 0);
-			_allowNotifcations = false;
-			CancelLocalNotifcations();
+			_allowNotifications = false;
+			CancelLocalNotifications();
 		}
 		else
 		{
 			PlayerPrefs.SetInt("notificationsActive", 1);
 			// Enabling again does not restore notifications that were cancelled.
-			_allowNotifcations = true;
+			_allowNotifications = true;
 		}
 	}
 
@@ -135,6 +135,6 @@ public static class NotificationManager {
 			InitNotifications();
 		}
 
-		return _allowNotifcations;
+		return _allowNotifications;
 	}
 }

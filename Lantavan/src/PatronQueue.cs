@@ -24,7 +24,7 @@ public static class PatronQueue
         {
             var counted = new HashSet<string>();
             int worth = 0;
-            List<RestaurantCategory> categories = ProductList.RestaurantCatergories;
+            List<RestaurantCategory> categories = ProductList.RestaurantCategories;
             for (int i = 0; categories != null && i < categories.Count; i++)
             {
                 List<RestaurantProduct> products = categories[i].products;

@@ -126,7 +126,7 @@ public static class RestaurantEditor
 
     private static int SlotOf(RestaurantProduct product)
     {
-        RestaurantCategory category = ProductList.RestaurantCatergories.Find(c => c.products.Contains(product));
+        RestaurantCategory category = ProductList.RestaurantCategories.Find(c => c.products.Contains(product));
         return _CATEGORY_SLOTS[category.name];
     }
 

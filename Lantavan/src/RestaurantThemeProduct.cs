@@ -123,7 +123,7 @@ public class RestaurantThemeProduct : RestaurantProduct
 
   public override void Apply()
   {
-    var categoryList = ProductList.RestaurantCatergories;
+    var categoryList = ProductList.RestaurantCategories;
     // Highest tier among purchased themes, or 0 if none is purchased.
     int highestUnlockedTheme = 0;
     for (int i = 0; i < categoryList.Count; i++)

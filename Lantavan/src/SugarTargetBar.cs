@@ -54,6 +54,6 @@ public class SugarTargetBar : MonoBehaviour
         var count = Mathf.Min(_instance._icons.Length, mask.Length);
         // Only the mask's length is used, never its values, and icon i always gets the droppable
         // sprite for index i.
-        for (int i = 0; i < count; i++) { _instance._icons[i].sprite = MatchResources.Item.GetDrppableSprite(i); }
+        for (int i = 0; i < count; i++) { _instance._icons[i].sprite = MatchResources.Item.GetDroppableSprite(i); }
     }
 }

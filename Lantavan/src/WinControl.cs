@@ -258,7 +258,7 @@ public class WinControl : AnimatedPopupControl
 
 		// Here _total covers the reward and restaurant amounts only; the celebrity bonus is
 		// credited separately in CelebrityReward.
-		AnalyticsMediator.FireReceivcedCurrency(Purchasing.Currency.Standard.ToString(), _total, string.Empty, "LevelReward");
+		AnalyticsMediator.FireReceivedCurrency(Purchasing.Currency.Standard.ToString(), _total, string.Empty, "LevelReward");
 
 		// This is the negation of the restaurant bonus condition, so the patron group shows
 		// exactly when a restaurant bonus was taken.

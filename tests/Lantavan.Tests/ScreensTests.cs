@@ -294,7 +294,7 @@ public class ScreensTests
         LevelLeaderboardControl board = Object.FindObjectOfType<LevelLeaderboardControl>();
         var names = new List<string>();
         int mine = MatchMediator.CurrentProfile.stars[0];
-        FriendMediator.RetreieveFriendsOrderedByScore(1, (result, players) => names.AddRange(players
+        FriendMediator.RetrieveFriendsOrderedByScore(1, (result, players) => names.AddRange(players
             .Where(p => p.Data.Scores.Count > 1 && p.Data.Scores[1] > 0).Select(p => p.Data.Scores[1] + " " + p.User.Name.Split(' ')[0])));
         names.Insert(names.Count(n => int.Parse(n.Split(' ')[0]) >= mine), "0 You");
         names = names.Select(n => n.Split(' ')[1]).ToList();

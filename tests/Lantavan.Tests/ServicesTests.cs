@@ -108,8 +108,8 @@ public class ServicesTests
 
         output = Game.Output(() =>
         {
-            AnalyticsMediator.FireReceivcedCurrency("Premium", 50, "hb.diamond.50", "IAP");
-            AnalyticsMediator.FireReceivcedCurrency("Premium", 500, string.Empty, "Reward");
+            AnalyticsMediator.FireReceivedCurrency("Premium", 50, "hb.diamond.50", "IAP");
+            AnalyticsMediator.FireReceivedCurrency("Premium", 500, string.Empty, "Reward");
             AnalyticsMediator.FireSocialLogin("Facebook", "Options");
             AnalyticsMediator.FireSocialLogin("Facebook", "Options");
             AnalyticsMediator.FireSocialRequest("Lives", "Options");

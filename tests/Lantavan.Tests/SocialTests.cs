@@ -85,7 +85,7 @@ public class SocialTests : IDisposable
     {
         LandingLoggedOut();
         List<SocialPlayer> players = null;
-        FriendMediator.RetreieveFriendsOrderedByScore(2, (result, list) => players = list.ToList());
+        FriendMediator.RetrieveFriendsOrderedByScore(2, (result, list) => players = list.ToList());
         Game.Do("wait 0.5");
         Assert.Equal(new[] { "Robin Hart", "Casey Lee", "Morgan Diaz" }, players.Select(player => player.User.Name));
         Assert.All(players, player => Assert.Equal(string.Empty, player.User.Link));

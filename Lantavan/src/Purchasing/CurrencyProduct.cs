@@ -23,7 +23,7 @@ namespace Purchasing
         public override void Apply()
         {
             Bank.CreditCurrency(Currency, Amount);
-            AnalyticsMediator.FireReceivcedCurrency(Currency.ToString(), Amount, Id, "IAP");
+            AnalyticsMediator.FireReceivedCurrency(Currency.ToString(), Amount, Id, "IAP");
         }
     }
 }

@@ -20,7 +20,7 @@ namespace Purchasing
 
         private static ProductSorter _sorter = new ProductSorter();
         private static Dictionary<string, Product> _standinCachedProducts;
-        public static List<RestaurantCategory> RestaurantCatergories = RestaurantProductsStandIn.RestaurantCategories;
+        public static List<RestaurantCategory> RestaurantCategories = RestaurantProductsStandIn.RestaurantCategories;
         public static List<PremiumCurrencyProduct> DiamondProducts = new List<PremiumCurrencyProduct>();
         public static List<StoreProduct> FireworkBoosterProducts = new List<StoreProduct>();
         public static List<StoreProduct> MatchboxBoosterProducts = new List<StoreProduct>();
@@ -288,7 +288,7 @@ namespace Purchasing
             {
                 categories.Add(new RestaurantCategory(catNames[i], _sorter.GetProductsList<RestaurantProduct>(catNames[i], SortMode.None)));
             }
-            RestaurantCatergories = categories;
+            RestaurantCategories = categories;
         }
 
         public static Product GetProduct(string id)

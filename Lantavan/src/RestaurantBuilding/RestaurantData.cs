@@ -33,7 +33,7 @@ namespace RestaurantBuilding
         {
             // Slots are fixed indices: 0 Theme, 1 Floor, 2 Windows, 3 Lights, 4 Tables, 5
             // Foreground, 6 Background, 7 Feature, 8 MaitreD. A list that is too short falls back
-            // to the INTIAL_RESTAURANT_CONFIGURATION entry at the same index. For example, a
+            // to the INITIAL_RESTAURANT_CONFIGURATION entry at the same index. For example, a
             // 2-entry list returns the default Windows.
             get
             {
@@ -41,7 +41,7 @@ namespace RestaurantBuilding
                     return activeProducts[0];
                 // The fallback is looked up again on every read and is never written into
                 // activeProducts.
-                return GetDefaultproduct(Constants.INTIAL_RESTAURANT_CONFIGURATION[0]);
+                return GetDefaultProduct(Constants.INITIAL_RESTAURANT_CONFIGURATION[0]);
             }
             // Setters have no fallback and never append. Setting a slot at or past Count throws
             // ArgumentOutOfRangeException; with 3 entries, setting Lights at index 3 throws.
@@ -56,7 +56,7 @@ namespace RestaurantBuilding
             {
                 if (activeProducts.Count >= 2)
                     return activeProducts[1];
-                return GetDefaultproduct(Constants.INTIAL_RESTAURANT_CONFIGURATION[1]);
+                return GetDefaultProduct(Constants.INITIAL_RESTAURANT_CONFIGURATION[1]);
             }
             set
             {
@@ -69,7 +69,7 @@ namespace RestaurantBuilding
             {
                 if (activeProducts.Count >= 3)
                     return activeProducts[2];
-                return GetDefaultproduct(Constants.INTIAL_RESTAURANT_CONFIGURATION[2]);
+                return GetDefaultProduct(Constants.INITIAL_RESTAURANT_CONFIGURATION[2]);
             }
             set
             {
@@ -82,7 +82,7 @@ namespace RestaurantBuilding
             {
                 if (activeProducts.Count >= 4)
                     return activeProducts[3];
-                return GetDefaultproduct(Constants.INTIAL_RESTAURANT_CONFIGURATION[3]);
+                return GetDefaultProduct(Constants.INITIAL_RESTAURANT_CONFIGURATION[3]);
             }
             set
             {
@@ -95,7 +95,7 @@ namespace RestaurantBuilding
             {
                 if (activeProducts.Count >= 5)
                     return activeProducts[4];
-                return GetDefaultproduct(Constants.INTIAL_RESTAURANT_CONFIGURATION[4]);
+                return GetDefaultProduct(Constants.INITIAL_RESTAURANT_CONFIGURATION[4]);
             }
             set
             {
@@ -108,7 +108,7 @@ namespace RestaurantBuilding
             {
                 if (activeProducts.Count >= 6)
                     return activeProducts[5];
-                return GetDefaultproduct(Constants.INTIAL_RESTAURANT_CONFIGURATION[5]);
+                return GetDefaultProduct(Constants.INITIAL_RESTAURANT_CONFIGURATION[5]);
             }
             set
             {
@@ -121,7 +121,7 @@ namespace RestaurantBuilding
             {
                 if (activeProducts.Count >= 7)
                     return activeProducts[6];
-                return GetDefaultproduct(Constants.INTIAL_RESTAURANT_CONFIGURATION[6]);
+                return GetDefaultProduct(Constants.INITIAL_RESTAURANT_CONFIGURATION[6]);
             }
             set
             {
@@ -134,7 +134,7 @@ namespace RestaurantBuilding
             {
                 if (activeProducts.Count >= 8)
                     return activeProducts[7];
-                return GetDefaultproduct(Constants.INTIAL_RESTAURANT_CONFIGURATION[7]);
+                return GetDefaultProduct(Constants.INITIAL_RESTAURANT_CONFIGURATION[7]);
             }
             set
             {
@@ -147,7 +147,7 @@ namespace RestaurantBuilding
             {
                 if (activeProducts.Count >= 9)
                     return activeProducts[8];
-                return GetDefaultproduct(Constants.INTIAL_RESTAURANT_CONFIGURATION[8]);
+                return GetDefaultProduct(Constants.INITIAL_RESTAURANT_CONFIGURATION[8]);
             }
             set
             {
@@ -158,7 +158,7 @@ namespace RestaurantBuilding
         /// <summary>
         /// Returns whatever ProductList gives for the id. The result is not cached.
         /// </summary>
-        private RestaurantProduct GetDefaultproduct(string id)
+        private RestaurantProduct GetDefaultProduct(string id)
         {
             return ProductList.GetProduct<RestaurantProduct>(id);
         } 

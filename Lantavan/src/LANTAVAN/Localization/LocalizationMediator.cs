@@ -6,7 +6,7 @@ namespace LANTAVAN.Localization
         /// Active can be replaced or set to null. With null, Localize returns the key unchanged,
         /// such as "celebName2".
         /// </summary>
-        public static ILocalize Active = new IL2Wrapper();
+        public static ILocalize Active = new I2Wrapper();
 
         public static string Localize(string key)
         {

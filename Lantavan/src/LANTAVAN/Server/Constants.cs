@@ -9,7 +9,7 @@ namespace LANTAVAN.Server
         /// The product id of each restaurant slot for a new player, in slot order: Theme, Floor,
         /// Windows, Lights, Tables, Foreground, Background, Feature, MaitreD.
         /// </summary>
-        public static readonly string[] INTIAL_RESTAURANT_CONFIGURATION =
+        public static readonly string[] INITIAL_RESTAURANT_CONFIGURATION =
         {
             "hb.r.thm.fr.t1",
             "hb.r.flr.fr.t1",

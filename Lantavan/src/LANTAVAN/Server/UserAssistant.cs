@@ -64,8 +64,8 @@ namespace LANTAVAN.Server
         private static User NewUser()
         {
             User user = new User("Player" + Guid.NewGuid().ToString("N").Substring(0, 6));
-            user.Wallet.DurablePurchases.UnionWith(Constants.INTIAL_RESTAURANT_CONFIGURATION);
-            user.GameState.RestaurantData.Configuration = new List<string>(Constants.INTIAL_RESTAURANT_CONFIGURATION);
+            user.Wallet.DurablePurchases.UnionWith(Constants.INITIAL_RESTAURANT_CONFIGURATION);
+            user.GameState.RestaurantData.Configuration = new List<string>(Constants.INITIAL_RESTAURANT_CONFIGURATION);
             user.GameState.RestaurantData.Size = _INITIAL_RESTAURANT_SIZE;
             return user;
         }

@@ -601,7 +601,7 @@ namespace Mediators.Tutorial
                             UserInterface.Global.PremiumCurrencyDisplay.SetParticleSource(new Vector3(0.66f, 2.5f, 9.5f));
                             Bank.CreditCurrency(Currency.Premium, 50);
                             // The analytics method is called by its existing, misspelled name.
-                            AnalyticsMediator.FireReceivcedCurrency(Currency.Premium.ToString(), 50, string.Empty, "Reward");
+                            AnalyticsMediator.FireReceivedCurrency(Currency.Premium.ToString(), 50, string.Empty, "Reward");
                         }, 50));
 
                         // Passing true to the rate check is done alongside the level-10 reward.

@@ -35,7 +35,7 @@ namespace UserInterface.Global
         /// <summary>
         /// The most pulses one change takes; larger changes pulse in bigger steps.
         /// </summary>
-        protected virtual float MaxAmountPlateua
+        protected virtual float MaxAmountPlateau
         {
             get { return 20f; }
         }
@@ -104,7 +104,7 @@ namespace UserInterface.Global
             }
 
             int start = _shown;
-            int pulses = Mathf.Min(_target - start, Mathf.RoundToInt(MaxAmountPlateua));
+            int pulses = Mathf.Min(_target - start, Mathf.RoundToInt(MaxAmountPlateau));
             for (int i = 1; i <= pulses; i++)
             {
                 _shown = start + (_target - start) * i / pulses;

@@ -68,7 +68,7 @@ namespace UserInterface.Global
 			AnalyticsMediator.FireEvent("General:Buttons:OpenedPremium");
         }
 
-        protected override float MaxAmountPlateua
+        protected override float MaxAmountPlateau
         {
             get { return 100F; }
         }

@@ -3,7 +3,7 @@ namespace LANTAVAN.Localization
     /// <summary>
     /// The text lookup over I2 Localization, the same lookup ComboBubble calls directly.
     /// </summary>
-    public class IL2Wrapper : ILocalize
+    public class I2Wrapper : ILocalize
     {
         public string Localize(string key)
         {
