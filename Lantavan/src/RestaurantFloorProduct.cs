@@ -25,8 +25,7 @@ public class RestaurantFloorProduct : RestaurantProduct
       return null;
     }
 
-    GameObject floor = Instantiate(AssetLibraryAssistant.Load<GameObject>(Id + "_floor"), Vector3.zero, Quaternion.identity) as GameObject;
-    return floor;
+    return Instantiate(AssetLibraryAssistant.Load<GameObject>(Id + "_floor"), Vector3.zero, Quaternion.identity) as GameObject;
   }
 
   /// <summary>
